@@ -1,0 +1,40 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Enemy paired with a crate placed behind it.
+/// </summary>
+public class BarricadeConeTrooperSpawn : LevelSpawns {
+
+  public BarricadeConeTrooperSpawn(float next, float max, float offset, spawnPlace canSpawnPlatform) {
+    this.nextTime = next;
+    this.maxTime = max;
+    this.spawnOffset = offset;
+    this.canSpawnOnPlatforms = canSpawnPlatform;
+  }
+	
+  public override void SetNextTime(float posx) {
+    this.nextTime = posx + UnityEngine.Random.Range(8f, 13f);
+  }
+  public override ArrayList GetSpawns(bool onPlatform) {
+    ArrayList spawns = new ArrayList();
+    if (PlatformControllerScript.spawnEnemies) {
+      GameObject g = ObjectPooler.main.GetEnemyInstance();
+      GameObject c = ObjectPooler.main.GetCrateInstance();
+      // The crate is read before the null check below, so a null crate throws here.
+      c.rigidbody.isKinematic = true;
+      if (g && c) {
+        if (!onPlatform) {
+          g.transform.position = new Vector3(0.0f, -0.3f, 0.0f);
+          c.transform.position = new Vector3(-2.1f, 1.05f, -1.2f);
+        } else {
+          g.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+          c.transform.position = new Vector3(-2.1f, 1.05f, -1.2f);
+        }
+        spawns.Add(g);
+        spawns.Add(c);
+      }
+    }
+    return spawns;
+  }
+}

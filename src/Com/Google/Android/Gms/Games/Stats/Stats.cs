@@ -1,0 +1,13 @@
+/*
+ * loadPlayerStats returns a PendingResult rather than the stats, so the stats come later through
+ * that pending object.
+ */
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+	public interface Stats
+	{
+		PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// One time in five places a formations[9] ring of small dreams with a large dream 3 up and 3
+/// right.
+/// </summary>
+public class LargeDreamSpawn : LevelSpawns {
+
+  public LargeDreamSpawn(float next, float max, float offset, spawnPlace canSpawnPlatform, Material[] colorMats, PlatformControllerScript.Formation[] formation) {
+    this.nextTime = next;
+    this.maxTime = max;
+    this.spawnOffset = offset;
+    this.canSpawnOnPlatforms = canSpawnPlatform;
+    this.dreamColourMats = colorMats;
+    this.formations = formation;
+  }
+	
+  public override void SetNextTime(float posx) {
+    this.nextTime = posx + UnityEngine.Random.Range(6f, 10f);
+  }
+  public override ArrayList GetSpawns(bool onPlatform) {
+    ArrayList spawns = new ArrayList();
+    if (PlatformControllerScript.spawnDreams) {
+      if (UnityEngine.Random.value < 0.2f) {
+        // Random.Range(2, 4) yields 2 or 3, so y is 2.1 or 3.2.
+        Vector3 pos = new Vector3(0.0f, UnityEngine.Random.Range(2, 4)*1.1f - 0.1f, 0.0f); //flying
+        foreach (Vector2 v in formations[9].position) {
+          GameObject g = ObjectPooler.main.GetSmallDreamInstance();
+          CreateSmallPickup(g, pos + new Vector3(v.x, v.y, 0));
+          g.transform.localScale = new Vector3(1f, 1f, 1f);
+          spawns.Add(g);
+        }
+        GameObject g1 = ObjectPooler.main.GetLargeDreamInstance();
+        if (g1 != null) {
+          CreateLargePickup(g1, pos + new Vector3(3.0f, 3f, 0));
+          g1.transform.localScale = new Vector3(1.7f, 1.7f, 1.7f);
+          spawns.Add(g1);
+        }
+      }
+    }
+    return spawns;
+  }
+}

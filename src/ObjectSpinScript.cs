@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Spins continuously about the rotation axis at speed degrees per second.
+/// </summary>
+public class ObjectSpinScript : MonoBehaviour 
+{
+	public float speed = 100;
+	public Vector3 rotation = new Vector3(0,1,0);
+
+	void Start () 
+	{
+		Quaternion rotation;
+		// Starts at a random angle so copies do not turn in step; the offset is also scaled by
+		// speed.
+		rotation = Quaternion.Euler (transform.rotation.eulerAngles + this.rotation*UnityEngine.Random.Range(-180,180)*speed);
+		transform.rotation = rotation;
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		Quaternion rotation;
+		rotation = Quaternion.Euler (transform.rotation.eulerAngles +this.rotation*speed * Time.deltaTime);
+		transform.rotation = rotation;
+	}
+}
