@@ -43,6 +43,11 @@ public class MenuGUI : MonoBehaviour {
 	Queue<PopupGUI> popups = new Queue<PopupGUI>();
 
 	public int x, y;
+
+	/// <summary>
+	/// The time service GetDay asks for the current day.
+	/// </summary>
+	public string timeServerUrl = "http://nist.time.gov/actualtime.cgi?lzbc=siqm9b";
 	
 	public Matrix4x4 guiM = new Matrix4x4();
 
@@ -225,7 +230,7 @@ public class MenuGUI : MonoBehaviour {
 	}
 	
 	IEnumerator GetDay () {
-		WWW www = new WWW ("http://nist.time.gov/actualtime.cgi?lzbc=siqm9b"); //refere to http://tf.nist.gov/tf-cgi/servers.cgi for more info
+		WWW www = new WWW (timeServerUrl); //refere to http://tf.nist.gov/tf-cgi/servers.cgi for more info
 		yield return www;
 		Debug.Log (www.text);
 		XmlDocument myDoc = new XmlDocument ();

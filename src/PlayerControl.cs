@@ -836,7 +836,7 @@ public class PlayerControl : MonoBehaviour
 	}
 	
 	// MAGNET FUN
-	public void ActivateMagnet(float radius, float duration, bool forceNew)
+	public void ActivateMagnet(float radius, float duration, bool forceNew = false)
 	{
 		// Cleanup old magnet
 		if (magnetOld)

@@ -1,0 +1,50 @@
+// Stand-in for the SmartLocalization package's LanguageManager: ChangeLanguage loads that language's
+// file of keys and texts shipped with the game (Resources/Languages/<language>.txt, "key = text" a
+// line, "\n" for a line break); GetTextValue answers from it.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SmartLocalization
+{
+	public class LanguageManager : MonoBehaviour
+	{
+		static LanguageManager instance;
+		readonly Dictionary<string, string> texts = new Dictionary<string, string>();
+		readonly HashSet<string> missing = new HashSet<string>();
+
+		public static LanguageManager Instance
+		{
+			get
+			{
+				if (instance == null) instance = new GameObject("LanguageManager").AddComponent<LanguageManager>();
+				return instance;
+			}
+		}
+
+		public void ChangeLanguage(string language)
+		{
+			TextAsset file = Resources.Load("Languages/" + language) as TextAsset;
+			if (file == null)
+			{
+				Debug.LogWarning("No language file for " + language);
+				return;
+			}
+			texts.Clear();
+			foreach (string line in file.text.Split('\n'))
+			{
+				int eq = line.IndexOf('=');
+				if (eq > 0 && !line.StartsWith("#"))
+					texts[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
+			}
+			Debug.Log("Language: " + language);
+		}
+
+		public string GetTextValue(string key)
+		{
+			string text;
+			if (texts.TryGetValue(key, out text)) return text;
+			if (missing.Add(key)) Debug.LogWarning("No text for key " + key);
+			return null;
+		}
+	}
+}
