@@ -58,7 +58,7 @@ namespace EngineStandIn
 				bool engineType = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly || !Serialized(f.FieldType)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !Serialized(f.FieldType)) continue;
 					if (!engineType && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
 					f.SetValue(target, CopyValue(f.GetValue(source), map));
 				}
@@ -73,7 +73,7 @@ namespace EngineStandIn
 			if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && Serialized(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 				return !t.GetGenericArguments()[0].IsArray && Serialized(t.GetGenericArguments()[0]);
-			return t.IsSerializable && !t.IsAbstract && t.Assembly != typeof(object).Assembly && !t.IsGenericType;
+			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && t.Assembly != typeof(object).Assembly && !t.IsGenericType;
 		}
 
 		static object CopyValue(object value, Dictionary<object, object> map)
