@@ -1,6 +1,7 @@
-// Stand-in for the SmartLocalization package's LanguageManager: ChangeLanguage loads that language's
-// file of keys and texts shipped with the game (Resources/Languages/<language>.txt, "key = text" a
-// line, "\n" for a line break); GetTextValue answers from it.
+// Stand-in for the SmartLocalization package's LanguageManager: it wakes with its default language
+// loaded; ChangeLanguage loads that language's file of keys and texts shipped with the game
+// (Resources/Languages/<language>.txt, "key = text" a line, "\n" for a line break), and a language
+// with no file leaves the loaded one in place; GetTextValue answers from it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +12,7 @@ namespace SmartLocalization
 		static LanguageManager instance;
 		readonly Dictionary<string, string> texts = new Dictionary<string, string>();
 		readonly HashSet<string> missing = new HashSet<string>();
+		const string DefaultLanguage = "en";
 
 		public static LanguageManager Instance
 		{
@@ -19,6 +21,11 @@ namespace SmartLocalization
 				if (instance == null) instance = new GameObject("LanguageManager").AddComponent<LanguageManager>();
 				return instance;
 			}
+		}
+
+		void Awake()
+		{
+			ChangeLanguage(DefaultLanguage);
 		}
 
 		public void ChangeLanguage(string language)
