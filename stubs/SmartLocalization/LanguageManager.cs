@@ -25,17 +25,19 @@ namespace SmartLocalization
 
 		void Awake()
 		{
-			ChangeLanguage(DefaultLanguage);
+			Load(DefaultLanguage);
 		}
 
 		public void ChangeLanguage(string language)
 		{
+			if (Load(language)) Debug.Log("Language: " + language);
+			else Debug.LogWarning("No language file for " + language);
+		}
+
+		bool Load(string language)
+		{
 			TextAsset file = Resources.Load("Languages/" + language) as TextAsset;
-			if (file == null)
-			{
-				Debug.LogWarning("No language file for " + language);
-				return;
-			}
+			if (file == null) return false;
 			texts.Clear();
 			foreach (string line in file.text.Split('\n'))
 			{
@@ -43,7 +45,7 @@ namespace SmartLocalization
 				if (eq > 0 && !line.StartsWith("#"))
 					texts[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
 			}
-			Debug.Log("Language: " + language);
+			return true;
 		}
 
 		public string GetTextValue(string key)
