@@ -164,6 +164,7 @@ public class MenuTests
 		Engine.Frames(600);
 		Assert.True(Play.Shows("Set Bonus Now Active"), Play.Screen());
 		Play.Press("Back");
+		Assert.True(Saved("int PickedSkin=5003") && Saved("int 5005=1"));
 		Restart();
 		Assert.True(GameController.main.hatPicked == 3 && GameController.main.skinPicked == 5003 && GameController.main.setBonusActive);
 		Assert.True(CustomizeController.main.skins[0].skins.FindID(5005).unlocked);
