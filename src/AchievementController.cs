@@ -119,7 +119,7 @@ public class AchievementController : MonoBehaviour {
             /* Unlock Boots Boost */
             new AchievementClass ("Achievement.A12Name", "Achievement.A12Description", true, 5, "Achievement.A12Prize", AchievementController.Rewards.DISTANCE1, "ACHIEVEMENT_ID_12", 13),
             new AchievementClass ("Achievement.A13Name", "Achievement.A13Description", false, 25, "Achievement.A13Prize", AchievementController.Rewards.DISTANCE2, "ACHIEVEMENT_ID_13", 14),
-            new AchievementClass ("Achievement.A14Name", "Achievement.A14Description", false, 100, "Achievement.A04Prize", AchievementController.Rewards.ARM, "ACHIEVEMENT_ID_14", -1),
+            new AchievementClass ("Achievement.A14Name", "Achievement.A14Description", false, 100, "Achievement.A14Prize", AchievementController.Rewards.ARM, "ACHIEVEMENT_ID_14", -1),
             new AchievementClass ("Achievement.A15Name", "Achievement.A15Description", true, 1000, "Achievement.A15Prize", AchievementController.Rewards.DISTANCE1, "ACHIEVEMENT_ID_15", 16),
             new AchievementClass ("Achievement.A16Name", "Achievement.A16Description", false, 3000, "Achievement.A16Prize", AchievementController.Rewards.DISTANCE2, "ACHIEVEMENT_ID_16", 17),
             new AchievementClass ("Achievement.A17Name", "Achievement.A17Description", false, 7500, "Achievement.A17Prize", AchievementController.Rewards.GEM, "ACHIEVEMENT_ID_17", -1),

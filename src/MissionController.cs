@@ -199,7 +199,7 @@ public class MissionController : MonoBehaviour
 				
 				lastDayPlayed = day;
 				// Only the year, month and day of dt are used, so the time of day is dropped.
-				MissionStart = new DateTime(dt.Year, dt.Month, dt.Day+1);
+				MissionStart = dt.Date.AddDays(1);
 				
 				setupNewMission();
 			}
