@@ -88,13 +88,13 @@ public class GPGPControllerScript : MonoBehaviour
         switch (board)
         { 
             case LeaderBoard.LONGESTRUN:
-                Social.ReportScore(score, "LEADERBOARD_ID_LONGEST_RUN", (bool success) => { } );
+                Social.ReportScore(score, CubeSamuraiRUN.leaderboard_longest_run, (bool success) => { } );
                 break;
             case LeaderBoard.MOSTBOSSES:
-                Social.ReportScore(score, "LEADERBOARD_ID_MOST_BOSSES", (bool success) => { });
+                Social.ReportScore(score, CubeSamuraiRUN.leaderboard_bosses_killed, (bool success) => { });
                 break;
             case LeaderBoard.MOSTKILLS:
-                Social.ReportScore(score, "LEADERBOARD_ID_MOST_KILLS", (bool success) => { });
+                Social.ReportScore(score, CubeSamuraiRUN.leaderboard_total_kills, (bool success) => { });
                 break;
         }      
     }

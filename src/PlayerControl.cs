@@ -1389,6 +1389,14 @@ public class PlayerControl : MonoBehaviour
 				GameController.main.totalKills+=metricSlamAttackKills+metricAttackHitCount;
 			}
 
+			// Post the records to the leaderboards
+			if (GPGPControllerScript.main != null)
+			{
+				GPGPControllerScript.main.PostHighScore(GameController.main.highestScore, GPGPControllerScript.LeaderBoard.LONGESTRUN);
+				GPGPControllerScript.main.PostHighScore(GameController.main.totalKills, GPGPControllerScript.LeaderBoard.MOSTKILLS);
+				GPGPControllerScript.main.PostHighScore(GameController.main.totalBossKills, GPGPControllerScript.LeaderBoard.MOSTBOSSES);
+			}
+
 			// Stuned Sound DEAD
 			stunned = false;
 			pcs.daze.enabled = false;

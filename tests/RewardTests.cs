@@ -97,6 +97,20 @@ public class RewardTests
 
 	// ---- J13 leaderboard ----
 
+	[Fact]
+	public void LeaderboardShowsTheScoresPostedWhenTheLastRunEnded()
+	{
+		Play.Start("int HighestScore=1234", "int TotalKills=56", "int TotalBossKills=7");
+		Engine.Leaderboards.Clear();
+		RunAndDie();
+		Play.Press("Main Menu");
+		Play.Press("Leaderboard");
+		Assert.True(Play.Logged("  " + CubeSamuraiRUN.leaderboard_longest_run + ": 1234"));
+		Assert.True(Play.Logged("  " + CubeSamuraiRUN.leaderboard_total_kills + ": 56"));
+		Assert.True(Play.Logged("  " + CubeSamuraiRUN.leaderboard_bosses_killed + ": 7"));
+		Play.NoErrors();
+	}
+
 	// ---- J14 extras ----
 
 	// ---- J15 tutorial, shop message and store windows ----
