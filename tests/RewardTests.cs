@@ -12,11 +12,11 @@ public class RewardTests
 {
 	static readonly int Today = DateTime.Today.DayOfYear;
 
-	// A save whose daily check already ran today: no new mission, no spin reset.
-	static string[] SameDay(params string[] save) { return save.Concat(new[] { "int lastDailyDay=" + Today, "int MissionLastDayPlayed=" + Today }).ToArray(); }
-
-	// A save last played the day before.
-	static string[] Yesterday(params string[] save) { return save.Concat(new[] { "int lastDailyDay=" + (Today - 1), "int MissionLastDayPlayed=" + (Today - 1) }).ToArray(); }
+	// A save last played that many days ago (0: the daily check already ran today).
+	static string[] LastPlayed(int daysAgo, params string[] save)
+	{
+		return save.Concat(new[] { "int lastDailyDay=" + (Today - daysAgo), "int MissionLastDayPlayed=" + (Today - daysAgo) }).ToArray();
+	}
 
 	static string Text(string key) { return LanguageManager.Instance.GetTextValue(key); }
 
@@ -61,9 +61,40 @@ public class RewardTests
 	// ---- J9 daily check ----
 
 	[Fact]
+	public void NewDayRollsAMissionResetsTheSpinsAndMovesTheStreak()
+	{
+		Play.Start(LastPlayed(1, "int dailyConsecutives=2", "int spinnerSpins=3", "int spinnerAdsWatched=5", "int FreeSpinAvailable=0"));
+		Assert.True(Play.Logged("DAY: " + Today));
+		Assert.True(Play.Logged("DeltaDNA event missionStart {missionName=" + MissionController.main.currentMission.missionName + "}"));
+		Assert.Equal(3, GameController.main.dailyConsecutives);
+		Assert.Equal(0, GameController.main.SpinnerSpins);
+		Assert.Equal(0, GameController.main.spinnerAdsWatched);
+		OpenSpinner();
+		Assert.True(Play.Shows(Text("Daily.SpinsAvailable") + "!") && Play.Shows("SPIN WHEEL"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void StreakResetsAfterAGapAndASecondStartTheSameDayChangesNothing()
+	{
+		Play.Start(LastPlayed(2, "int dailyConsecutives=4"));
+		Assert.Equal(0, GameController.main.dailyConsecutives);
+
+		Play.Start(LastPlayed(0, "int dailyConsecutives=4", "int spinnerSpins=2", "int FreeSpinAvailable=0", "int MissionNum=3"));
+		Assert.False(Play.Logged("missionStart"));
+		Assert.Equal(4, GameController.main.dailyConsecutives);
+		Assert.Equal(2, GameController.main.SpinnerSpins);
+		Assert.Equal(3, MissionController.main.currentMissionNum);
+		OpenSpinner();
+		Assert.True(Play.Shows(Text("Daily.NoSpinsAvailable")));
+		Assert.False(Play.Shows("SPIN WHEEL"));
+		Play.NoErrors();
+	}
+
+	[Fact]
 	public void OnAMonthsLastDayTheNextMissionStartsTheFirstOfTheNextMonth()
 	{
-		Play.Start(SameDay());
+		Play.Start(LastPlayed(0));
 		MissionController.main.lastDayPlayed = 30;
 		MissionController.main.setNewDailyDay(31, new DateTime(2025, 1, 31, 15, 0, 0));
 		Assert.Equal(new DateTime(2025, 2, 1), MissionController.main.MissionStart);
@@ -82,9 +113,81 @@ public class RewardTests
 			+ c.hats.Concat(c.armings).Concat(c.leggings).Concat(c.swords).Count(i => i.unlocked) + c.skins.Sum(s => s.skins.Count(i => i.unlocked));
 	}
 
+	[Fact]
+	public void SpinWheelPaysARewardThenAnAdGivesAnotherSpin()
+	{
+		Play.Start();
+		OpenSpinner();
+		int before = Wealth();
+		SpinToTheEnd();
+		Assert.True(Wealth() > before);
+		Assert.True(Play.Logged("DeltaDNA event spinnerReward {"));
+		Play.Press("WATCH AD");
+		Assert.True(Play.Logged("Ad spinner shown"));
+		Assert.True(Play.Shows("SPIN WHEEL"));
+		Assert.Equal(1, GameController.main.spinnerAdsWatched);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void PaidSpinCostsSpinnerSpinsPlusOneGemsAndIsOffWhenGemsAreShort()
+	{
+		Play.Start(LastPlayed(0, "int FreeSpinAvailable=0", "int spinnerAdsWatched=5", "int spinnerSpins=2", "int TotalGems=2"));
+		OpenSpinner();
+		Assert.False(Drawn("SPIN    3").Enabled);
+
+		Play.Start(LastPlayed(0, "int FreeSpinAvailable=0", "int spinnerAdsWatched=5", "int spinnerSpins=2", "int TotalGems=5"));
+		OpenSpinner();
+		Play.Press("SPIN    3");
+		Assert.Equal(2, GameController.main.totalGems);
+		Assert.Equal(3, GameController.main.SpinnerSpins);
+		Assert.True(Play.Shows("SPIN WHEEL"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void TheFifthAdSpinOfTheDayIsTheLast()
+	{
+		Play.Start(LastPlayed(0, "int FreeSpinAvailable=0", "int spinnerAdsWatched=4", "int TotalGems=1"));
+		OpenSpinner();
+		Play.Press("WATCH AD");
+		SpinToTheEnd();
+		Assert.False(Play.Shows("WATCH AD"));
+		Assert.True(Play.Shows("SPIN    1"));
+		Play.NoErrors();
+	}
+
 	// ---- J11 missions screen ----
 
+	[Fact]
+	public void MissionsScreenShowsTheMissionProgressAndCountdown()
+	{
+		Play.Start(LastPlayed(1));
+		OpenMissions();
+		MissionController.MissionClass mission = MissionController.main.currentMission;
+		Assert.True(Play.Shows(Text(mission.missionName)) && Play.Shows(Text(mission.missionText)));
+		Assert.True(Play.Shows("0%"));
+		TimeSpan left = DateTime.Today.AddDays(1) - DateTime.Now;
+		Control countdown = Engine.Screen.First(c => Regex.IsMatch(c.Text, @"^\d\d:\d\d:\d\d$"));
+		Assert.InRange(TimeSpan.Parse(countdown.Text).TotalMinutes, left.TotalMinutes - 1, left.TotalMinutes + 1);
+		Play.NoErrors();
+	}
+
 	// ---- J12 achievements screen ----
+
+	[Fact]
+	public void AchievementsScreenListsProgressRewardsAndLocksAndOpensThePlatformList()
+	{
+		Play.Start("int AchievementConeKills=3", "int AchievementComplete6=1", "int AchievementActive7=1", "int AchievementCount7=3");
+		Play.Press("Awards");
+		Assert.True(Play.Shows(Text("Achievement.A06Name")) && Play.Shows(Text("Word.Complete") + "!"));
+		Assert.True(Play.Shows(Text("Word.Current") + ": 3"));
+		Assert.True(Play.Shows(Text("Word.Locked") + "!"));
+		Assert.True(Play.Shows(Text("Word.Reward") + ": " + Text("Achievement.A07Prize")));
+		Play.Press("SharedButtons[26]");
+		Assert.True(Play.Logged("Achievements:"));
+		Play.NoErrors();
+	}
 
 	[Fact]
 	public void RocketMasterNamesItsOwnPrize()
@@ -113,11 +216,179 @@ public class RewardTests
 
 	// ---- J14 extras ----
 
+	[Fact]
+	public void ExtrasTogglesSoundAndMusicAndCreditsScrollTheCredits()
+	{
+		Play.Start();
+		Play.Press("Extras");
+		Play.Press("ExtrasCredits[8]");
+		Assert.Equal(0f, AudioListener.volume);
+		Play.Press("ExtrasCredits[9]");
+		Assert.Equal(1f, AudioListener.volume);
+		Play.Press("ExtrasCredits[6]");
+		Assert.True(GameController.main.musicPause);
+		Play.Press("ExtrasCredits[7]");
+		Assert.False(GameController.main.musicPause);
+
+		Play.Press("Credits");
+		string[] lines = (Resources.Load("Credits") as TextAsset).text.Split('\n');
+		float top = Drawn(lines[0]).Rect.y;
+		Engine.Frames(180);
+		Assert.True(Drawn(lines[0]).Rect.y < top);
+		Assert.All(lines, l => Assert.True(Play.Shows(l)));
+		Play.NoErrors();
+	}
+
 	// ---- J15 tutorial, shop message and store windows ----
+
+	[Fact]
+	public void TutorialShopMessageAndStoreWindowsWorkWhenOpened()
+	{
+		Play.Start("string ShownTutorials=Upgrades");
+		MenuGUI.main.ShowTutorial(1);
+		Engine.Frames(2);
+		Assert.True(Play.Shows("Dream Magnet") && Play.Shows(Text("Tutorial.Magnet")));
+		Assert.Equal(0f, Time.timeScale);
+		Play.Press("SharedButtons[2]");
+		Assert.True(Play.Shows("Welcome"));
+		Play.Press("Back");
+		Assert.Equal(1f, Time.timeScale);
+
+		MenuGUI.main.gui.Push(new ShopMessageGUIWindow("Thanks for your purchase"));
+		Engine.Frames(2);
+		Assert.True(Play.Shows("Thanks for your purchase"));
+		Play.Press("Back");
+		Assert.False(Play.Shows("Thanks for your purchase"));
+
+		MenuGUI.main.gui.Push(new StoreGUIWindow());
+		Engine.Frames(2);
+		Play.Press("StartAndStore[3]");
+		Assert.True(Play.Shows(Text("Name.Upgrades")));
+		Play.Press("Back");
+		Play.Press("Back");
+		Assert.True(Play.Shows("Awards"));
+		Play.NoErrors();
+	}
 
 	// ---- J26 missions ----
 
+	[Fact]
+	public void MissionCountedInTheRunPaysItsCycleDayWithPopupAndReward()
+	{
+		Play.Start(LastPlayed(0, "int MissionNum=0", "float MissionCurrentGoal=9", "int MissionCycleDay=2", "int TotalDreams=100"));
+		RunAndDie(() =>
+		{
+			MissionController.main.EnemyKilled();
+			Engine.Frames(2);
+			Assert.True(ShowsPopup(Text("Mission.KillConeTroopers") + "\n"));
+		});
+		Assert.Equal(800, GameController.main.totalDreams);
+		Assert.True(Play.Shows(Text("Reward.DailyCoins")) && Play.Shows("x700"));
+		Assert.True(Play.Logged("DeltaDNA event missionCompleted {missionName=Mission.KillConeTroopers, reward=[item Coins (Basic Currency) x700]}"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void CycleMovesOnAfterACompletedDayWrapsAfterDayFiveAndRestartsAfterAMissedOne()
+	{
+		Play.Start(LastPlayed(1, "int MissionLastDayComplete=" + (Today - 1), "int MissionCycleDay=3"));
+		Assert.Equal(4, MissionController.main.currentCycleDay);
+		Assert.Equal(Text("Word.MysteryBox"), MissionController.main.getDailyRewardString());
+
+		Play.Start(LastPlayed(1, "int MissionLastDayComplete=" + (Today - 1), "int MissionCycleDay=4"));
+		Assert.Equal(0, MissionController.main.currentCycleDay);
+
+		Play.Start(LastPlayed(1, "int MissionLastDayComplete=" + (Today - 2), "int MissionCycleDay=3"));
+		Assert.Equal(0, MissionController.main.currentCycleDay);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void KillsShowAsPercentDoneAndAKillSpoilsARunWithoutKills()
+	{
+		Play.Start(LastPlayed(0, "int MissionNum=0"));
+		MissionController.main.EnemyKilled();
+		MissionController.main.EnemyKilled();
+		MissionController.main.EnemyKilled();
+		OpenMissions();
+		Assert.True(Play.Shows("30%"));
+
+		Play.Start(LastPlayed(0, "int MissionNum=14"));
+		MissionController.main.EnemyKilled();
+		MissionController.main.Distance(600);
+		Assert.False(MissionController.main.missionComplete);
+		MissionController.main.newRun();
+		MissionController.main.Distance(600);
+		Assert.True(MissionController.main.missionComplete);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void EndRoundBetweenCompletesOnlyForADeathInsideTheRange()
+	{
+		Play.Start(LastPlayed(0, "int MissionNum=8"));
+		MissionController.main.Distance(1600);
+		MissionController.main.Death("Fall");
+		Assert.False(MissionController.main.missionComplete);
+
+		MissionController.main.newRun();
+		MissionController.main.Distance(1200);
+		MissionController.main.Death("Fall");
+		Assert.True(MissionController.main.missionComplete);
+		Play.NoErrors();
+	}
+
 	// ---- J27 achievements ----
 
+	[Fact]
+	public void AchievementCompletesWithPopupPaysOpensTheNextTierAndReportsProgress()
+	{
+		Play.Start("int TotalDreams=100");
+		RunAndDie(() =>
+		{
+			AchievementController.main.AddCumulativeConeKill();
+			Engine.Frames(2);
+			Assert.True(ShowsPopup(Text("Achievement.A06Name") + "\n" + Text("Word.Reward") + ": " + Text("Achievement.A06Prize")));
+		});
+		Assert.Equal(600, GameController.main.totalDreams);
+		Assert.True(AchievementController.main.achievementList[7].active);
+		Assert.Equal(100, Engine.AchievementProgress["ACHIEVEMENT_ID_06"]);
+		Assert.True(Play.Shows(Text("Reward.AchieveCoins")) && Play.Shows("x500"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void ItemPrizeUnlocksItsItemOrGivesAGemWhenAlreadyOwned()
+	{
+		string[] almost = { "int AchievementRocketBoots=99", "int AchievementComplete12=1", "int AchievementComplete13=1", "int AchievementActive14=1" };
+		Play.Start(almost);
+		AchievementController.main.AddRocketBoots();
+		Assert.True(CustomizeController.main.armings.First(a => a.ID == 1002).unlocked);
+		Assert.Equal(Text("Reward.AchieveArm"), GameController.main.rewards.Single().description);
+
+		Play.Start(almost.Concat(new[] { "int 1002=1" }).ToArray());
+		AchievementController.main.AddRocketBoots();
+		Assert.Equal(1, GameController.main.totalGems);
+		Assert.Equal(Text("Reward.AchieveGems"), GameController.main.rewards.Single().description);
+		Play.NoErrors();
+	}
+
 	// ---- J28 analytics ----
+
+	[Fact]
+	public void AnalyticsEventsAreRecordedWithTheirParameters()
+	{
+		Play.Start("int TotalDreams=3000", "string ShownTutorials=Upgrades");
+		Play.Press("Upgrades");
+		Play.Press("Buy");
+		Play.Press("Yes");
+		Assert.True(Play.Logged("DeltaDNA event skillUpgraded {skillName=Upgrades.DreamMultName, currentSkillLevel=0, newSkillLevel=1}"));
+		Play.Press("Back");
+		Play.Press("StartAndStore[2]");
+		Play.Press("Buy");
+		Assert.True(Play.Logged("DeltaDNA event transaction {productsSpent=[virtualCurrency Coins (Basic Currency) 500], productsReceived=[item Boost.Armour1 (Boost) x1]}"));
+		Engine.Quit();
+		Assert.True(Play.Logged("DeltaDNA event gameEnded {lifetimeCoins=3000, totalCoins=" + GameController.main.totalDreams + ", totalGems=0, adsWatched=0}"));
+		Play.NoErrors();
+	}
 }

@@ -70,6 +70,8 @@ namespace UnityEngine
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, GUIStyle horizontal, GUIStyle vertical)
 		{
+			// As in the engine, the view scrolls no further than its content.
+			scrollPosition = new Vector2(Mathf.Clamp(scrollPosition.x, 0, System.Math.Max(0, viewRect.width - position.width)), Mathf.Clamp(scrollPosition.y, 0, System.Math.Max(0, viewRect.height - position.height)));
 			groups.Push(offset);
 			offset = new Vector2(offset.x + position.x - scrollPosition.x, offset.y + position.y - scrollPosition.y);
 			return scrollPosition;
