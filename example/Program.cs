@@ -18,18 +18,20 @@ static class Program
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
 			if (Console.IsInputRedirected) Console.WriteLine("> " + line);
-			if (!Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))) Console.WriteLine(Help);
+			if (!Run(line.Trim())) Console.WriteLine(Help);
 		}
 		Engine.Quit();
 		return 0;
 	}
 
-	static bool Run(string[] words)
+	static bool Run(string line)
 	{
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		int n;
 		float x, y;
 		if (words.Length == 0 || words[0].StartsWith("#")) return true;
-		string rest = string.Join(" ", words, 1, words.Length - 1);
+		// The rest of the line as typed, so a button text with several spaces matches.
+		string rest = line.Substring(words[0].Length).Trim();
 		switch (words[0])
 		{
 			case "frames":
