@@ -41,17 +41,23 @@ public class RewardTests
 		Engine.Frames(300);
 	}
 
-	// From the start screen into the run (Boosts, Done, past the first-run tutorial); after what
-	// happens in the run the player dies, skips the revive and the results slide in.
-	static void RunAndDie(Action inRun = null)
+	// From the Boosts screen's Done into the run, past the first-run tutorial; after what happens
+	// in the run the player dies on spikes, whatever protects it, and the revive window opens.
+	static void RunUntilDeath(Action inRun = null)
 	{
-		Play.Press("StartAndStore[2]");
 		Play.Press("Results[1]");
 		Engine.Frames(2);
 		Play.Key("Return");
 		if (inRun != null) inRun();
-		PlayerControl.main.Death("Spike");
+		PlayerControl.main.Death("Spike", true);
 		Engine.Frames(3);
+	}
+
+	// From the start screen through a run to the results, skipping the revive.
+	static void RunAndDie(Action inRun = null)
+	{
+		Play.Press("StartAndStore[2]");
+		RunUntilDeath(inRun);
 		Play.Press("Skip");
 		Engine.Frames(90);
 	}
@@ -378,7 +384,8 @@ public class RewardTests
 	[Fact]
 	public void AnalyticsEventsAreRecordedWithTheirParameters()
 	{
-		Play.Start("int TotalDreams=3000", "string ShownTutorials=Upgrades");
+		Play.Start("int TotalDreams=5000", "string ShownTutorials=Upgrades", "int PickedHat=3", "int PickedArms=1003", "int PickedLegs=2003", "int PickedSword=3003", "int PickedSkin=5003");
+		Assert.True(Play.Logged("DeltaDNA event setBonusActive {itemType=SetBonus, itemName=Armor}"));
 		Play.Press("Upgrades");
 		Play.Press("Buy");
 		Play.Press("Yes");
@@ -387,8 +394,11 @@ public class RewardTests
 		Play.Press("StartAndStore[2]");
 		Play.Press("Buy");
 		Assert.True(Play.Logged("DeltaDNA event transaction {productsSpent=[virtualCurrency Coins (Basic Currency) 500], productsReceived=[item Boost.Armour1 (Boost) x1]}"));
+		RunUntilDeath();
+		Play.Press("1000");
+		Assert.True(Play.Logged("DeltaDNA event playerSpawned {wasRespawn=True, respawnType=Coins, respawnCost=1000}"));
 		Engine.Quit();
-		Assert.True(Play.Logged("DeltaDNA event gameEnded {lifetimeCoins=3000, totalCoins=" + GameController.main.totalDreams + ", totalGems=0, adsWatched=0}"));
+		Assert.True(Play.Logged("DeltaDNA event gameEnded {lifetimeCoins=5000, totalCoins=" + GameController.main.totalDreams + ", totalGems=0, adsWatched=0}"));
 		Play.NoErrors();
 	}
 }
