@@ -61,7 +61,9 @@ public static class Scenes
 		GameObject target = Object("Target Point");
 		target.AddComponent<TargetPointScript>();
 		GameObject camera = Object("Main Camera", target, "MainCamera");
-		camera.transform.localPosition = new Vector3(0, 6, -30);
+		// The player keeps to the point 80 % across the screen, which this camera maps 13.86 units to
+		// its left: so the player runs level with the Target Point and starts at distance 0.
+		camera.transform.localPosition = new Vector3(13.86f, 6, -30);
 		camera.AddComponent<Camera>();
 		camera.AddComponent<CameraScript>();
 		Object("Shake", camera).AddComponent<CameraShakeScript>();
@@ -75,12 +77,17 @@ public static class Scenes
 		}).ToArray();
 		platforms.dreamColourMats = Enumerable.Range(0, 6).Select(i => Engine.Blank<Material>("Dream colour " + i)).ToArray();
 
+		// The ground the run starts on: its top is at y = 0, and it moves with the Target Point.
 		GameObject bottom = Object("Bottom Platform", target);
+		bottom.transform.localPosition = new Vector3(0, -0.5f, -2);
+		bottom.transform.localScale = new Vector3(300, 1, 4);
+		bottom.AddComponent<Collider>();
 		bottom.AddComponent<MeshRenderer>().sharedMaterial = Engine.Blank<Material>("Bottom platform");
 		bottom.AddComponent<ScrollingTexture>();
 		AreaController area = Object("AreaController", target).AddComponent<AreaController>();
 		area.transitionPiece = Prefab("Transition Piece", g => { });
 		area.backgrounds = Enumerable.Range(0, Areas).Select(i => Object("Background " + i)).ToArray();
+		foreach (GameObject background in area.backgrounds.Skip(1)) background.SetActive(false);
 		area.platformMaterials = new[] { Engine.Blank<Material>("Platform") };
 		area.areaPlatformTexs = Enumerable.Range(0, Areas).Select(i => (Texture)Engine.Blank<Texture2D>("Area platform " + i)).ToArray();
 		area.botPlatformRenderer = bottom.renderer;
@@ -349,6 +356,13 @@ public static class Scenes
 			};
 			player.sPadPlacements = new[] { Object("Pad L", body), Object("Pad R", body) };
 			player.ragdolls = Ragdolls(body);
+			// The body's parts stand above the feet and, like the body, are on the player's layer:
+			// dreams are picked up where they touch it (PickupDream's CheckSphere).
+			for (int i = 0; i < player.ragdolls.Length; i++)
+			{
+				player.ragdolls[i].transform.localPosition = new Vector3(0, 1.4f - 0.8f * i, 0);
+				Engine.SetLayer(player.ragdolls[i].gameObject, "Player");
+			}
 			player.enemyAimPos = Object("Aim Point", Object("Aim Pivot", g));
 			player.audioSourceDeath = Object("Death Audio", g).AddComponent<AudioSource>();
 			player.swordTrail = Prefab("Sword Trail", t => t.AddComponent<TrailArc>());

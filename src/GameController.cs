@@ -752,9 +752,7 @@ public class GameController : MonoBehaviour {
 	}
 	public float GetPowerUpPower(int i)
 	{
-		// powerupLevels has six entries, levels 0 to 5. A bought level of 5 plus a suit bonus of 1
-		// gives index 6, which is out of range.
-		return powerupUpgrades[i].powerupLevels[GetPowerUpLevel(i)];
+		return powerupUpgrades[i].powerupLevels[Mathf.Clamp(GetPowerUpLevel(i), 0, powerupUpgrades[i].powerupLevels.Length-1)];
 	}
 	public float GetPowerUpPower(int i, int level)
 	{

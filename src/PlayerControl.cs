@@ -202,7 +202,7 @@ public class PlayerControl : MonoBehaviour
 		}
 		if (GameController.main.magnet.used) 
 		{
-			ActivateMagnet(GameController.main.GetPowerUpPower(2,5),GameController.main.GetPowerUpPower(1,5),true);
+			ActivateMagnet(GameController.main.GetPowerUpPower(1,5),GameController.main.GetPowerUpPower(2,5),true);
 			GameController.main.magnet.count--;
 			GameController.main.magnet.used = false;
 		}

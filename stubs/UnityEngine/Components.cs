@@ -215,14 +215,22 @@ namespace UnityEngine
 	}
 
 	// Move moves the object; no contacts are computed, so the controller is grounded only while the
-	// host or a test holds it up.
+	// host or a test holds it up: then a floor at the height it was held at stops it falling, and it
+	// leaves the floor when it moves up.
 	public class CharacterController : Collider
 	{
 		[System.NonSerialized] internal bool grounded;
+		[System.NonSerialized] internal float? floor;
 		public bool isGrounded { get { return grounded; } }
 		public CollisionFlags Move(Vector3 motion)
 		{
 			transform.position += motion;
+			if (floor.HasValue)
+			{
+				Vector3 p = transform.position;
+				grounded = p.y <= floor.Value;
+				if (grounded) transform.position = new Vector3(p.x, floor.Value, p.z);
+			}
 			return CollisionFlags.None;
 		}
 	}
@@ -279,8 +287,12 @@ namespace EngineStandIn
 {
 	public static partial class Engine
 	{
-		/// <summary>Holds a character controller on the ground, as the missing level geometry would, or lets it go.</summary>
-		public static void Ground(UnityEngine.CharacterController controller, bool grounded) { controller.grounded = grounded; }
+		/// <summary>Holds a character controller on the ground at its present height, as the missing level geometry would, or lets it go.</summary>
+		public static void Ground(UnityEngine.CharacterController controller, bool grounded)
+		{
+			controller.grounded = grounded;
+			controller.floor = grounded ? controller.transform.position.y : (float?)null;
+		}
 
 		/// <summary>A collision message's argument, for delivering OnCollisionEnter/Stay by SendMessage.</summary>
 		public static UnityEngine.Collision Collision(UnityEngine.GameObject other, UnityEngine.Vector3 relativeVelocity)

@@ -1,0 +1,98 @@
+// The run (scene 1), jobs J16-J25: started from the start screen as a player starts it; contacts the
+// missing physics would report are delivered by SendMessage to the objects of the scene.
+using System.Linq;
+using EngineStandIn;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+	static GameController Game { get { return GameController.main; } }
+	static PlayerControl Player { get { return PlayerControl.main; } }
+
+	// Boosts/play, then Done; the first run's tutorial closes on a key.
+	static void StartRun(params string[] save)
+	{
+		Boosts(save);
+		Done();
+	}
+
+	static void Boosts(params string[] save)
+	{
+		Play.Start(save);
+		Play.Press("StartAndStore[2]");
+	}
+
+	static void Done()
+	{
+		Play.Press("Results[1]");
+		Engine.Frames(3);
+		Play.Key("Return");
+	}
+
+	// Holds the player up at its height, as the missing ground would.
+	static void Hold() { Engine.Ground(Player.GetComponent<CharacterController>(), true); }
+
+	static float TargetX { get { return GameObject.Find("Target Point").transform.position.x; } }
+
+	static GameObject[] Active(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
+
+	// A sword swing, and the contact it makes with the object while it lasts.
+	static void Strike(GameObject target)
+	{
+		Play.Key("Return");
+		Player.gameObject.SendMessage("OnTriggerStay", target.collider);
+	}
+
+	static void Die()
+	{
+		Engine.Ground(Player.GetComponent<CharacterController>(), false);
+		Engine.Frames(90);
+		Assert.True(Player.isDead);
+		Engine.Frames(3);
+	}
+
+	// ---- J16 ----
+
+	[Fact]
+	public void RunStartShowsTutorialAndHudAppliesBoostsAndMovesRight()
+	{
+		Boosts("int TotalDreams=600");
+		Play.Press("Buy");
+		Play.Press("Results[1]");
+		Engine.Frames(3);
+		Assert.Contains(Engine.Screen, c => c.Style == "Tutorial[0]");
+		Play.Key("Return");
+		Assert.True(Play.Shows("Distance: 0M") && Play.Shows("Best: 0M") && Play.Shows("100"), Play.Screen());
+		Assert.Equal(1, Player._flameLvl);
+		Assert.False(Game.armour1.used);
+		Assert.Equal(1, Game.runsTotal);
+		Hold();
+		Engine.Frames(60);
+		Assert.InRange(TargetX, 14, 16);
+		Assert.InRange(Player.transform.position.x, TargetX - 1, TargetX + 1);
+		Assert.True(Play.Shows("Distance: " + (int)Player.score + "M"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void MagnetBoostPullsFromTheRangeTableForTheDurationTable()
+	{
+		Boosts("int magnet=1");
+		Play.Press("Boosts[2]");
+		Done();
+		Assert.True(Player.magnetActive);
+		Hold();
+		GameObject dream = ObjectPooler.main.GetSmallDreamInstance();
+		dream.transform.position = Player.transform.position + Vector3.up * 12.5f;
+		Engine.Frames(10);
+		Assert.InRange(Vector3.Distance(dream.transform.position, Player.transform.position), 0, 9);
+		Engine.Frames(60);
+		Assert.Equal(1, Game.totalDreams);
+		Engine.Frames(8 * 60);
+		Assert.True(Player.magnetActive);
+		Engine.Frames(60);
+		Assert.False(Player.magnetActive);
+		Play.NoErrors();
+	}
+}
