@@ -137,7 +137,7 @@ public static class Scenes
 		});
 		pool.smallDreamPrefab = Dream("Dream", false);
 		pool.largeDreamPrefab = Dream("Large Dream", true);
-		pool.magnetPrefab = Prefab("Magnet", g => Solid(g, null).AddComponent<PowerupMagnet>().antennaPS = Object("Antenna", g));
+		pool.magnetPrefab = Prefab("Magnet", g => Solid(g, "Pickup").AddComponent<PowerupMagnet>().antennaPS = Object("Antenna", g));
 		pool.dashPrefab = Prefab("Dash", g => { Solid(g, null).AddComponent<AudioSource>(); g.AddComponent<PowerupDash>(); });
 		pool.flamePrefab = Prefab("Armour", g => Solid(g, null).AddComponent<PowerupFlame>());
 		pool.cratePrefab = Prefab("Spike Crate", g => { Solid(g, "Spike").AddComponent<Rigidbody>(); g.AddComponent<ThrowableScript>(); });

@@ -36,6 +36,7 @@ public class BossController : MonoBehaviour
 	
 	void Awake(){
 		main = this;
+		spawnBoss = false;
 	}
 	
 	// Use this for initialization

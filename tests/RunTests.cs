@@ -1,5 +1,6 @@
 // The run (scene 1), jobs J16-J25: started from the start screen as a player starts it; contacts the
 // missing physics would report are delivered by SendMessage to the objects of the scene.
+using System.Collections.Generic;
 using System.Linq;
 using EngineStandIn;
 using UnityEngine;
@@ -36,6 +37,15 @@ public class RunTests
 	static float TargetX { get { return GameObject.Find("Target Point").transform.position.x; } }
 
 	static GameObject[] Active(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
+
+	static float X(GameObject g) { return g.transform.position.x; }
+
+	// Runs frames while the condition holds, up to a limit.
+	static void FramesWhile(System.Func<bool> condition, int limit)
+	{
+		for (int i = 0; i < limit && condition(); i++) Engine.Frame();
+		Assert.False(condition());
+	}
 
 	// A sword swing, and the contact it makes with the object while it lasts.
 	static void Strike(GameObject target)
@@ -93,6 +103,54 @@ public class RunTests
 		Assert.True(Player.magnetActive);
 		Engine.Frames(60);
 		Assert.False(Player.magnetActive);
+		Play.NoErrors();
+	}
+
+	// ---- J17 ----
+
+	[Fact]
+	public void LevelPlacesPooledPlatformsAndSpawnsAheadAndChangesAreaWithRollback()
+	{
+		StartRun();
+		Hold();
+		List<GameObject> placed = new List<GameObject>();
+		HashSet<string> ahead = new HashSet<string>();
+		for (int i = 0; i < 95 * 60; i++)
+		{
+			Engine.Frame();
+			GameObject last = PlatformControllerScript.main.lastPlat;
+			if (last && (placed.Count == 0 || placed.Last() != last))
+			{
+				placed.Add(last);
+				Assert.True(X(last) > X(Player.gameObject) + 40);
+			}
+			if (i % 30 == 0)
+				ahead.UnionWith(Active("Pickup").Concat(Active("Spike")).Concat(Active("Enemy")).Where(g => X(g) > TargetX + 40).Select(g => g.name));
+		}
+		Assert.True(placed.Distinct().Count() < placed.Count);
+		Assert.Superset(new HashSet<string> { "Dream(Clone)", "Spike(Clone)", "Cone Trooper(Clone)" }, ahead);
+		Assert.Equal(1, AreaController.main.currentBackground);
+		Assert.True(AreaController.main.backgrounds[1].activeSelf && !AreaController.main.backgrounds[0].activeSelf);
+		int rollback = GameObject.Find("Target Point").GetComponent<TargetPointScript>().rollback;
+		Assert.True(rollback >= 100 && rollback % 100 == 0);
+		Assert.InRange(Player.score, TargetX + rollback - 1, TargetX + rollback + 1);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void LeavingWhileABossComesInLetsTheNextRunChangeArea()
+	{
+		StartRun();
+		Hold();
+		FramesWhile(() => BossController.main.currentState == BossController.BossState.Waiting, 200 * 60);
+		Play.Key("Escape");
+		Play.Press("Main Menu");
+		StartRun();
+		Hold();
+		Engine.Frames(95 * 60);
+		Assert.Equal(1, AreaController.main.currentBackground);
+		Assert.False(AreaController.transitioning);
+		Assert.True(PlatformControllerScript.spawnEnemies);
 		Play.NoErrors();
 	}
 }

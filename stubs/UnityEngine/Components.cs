@@ -161,7 +161,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get { return Engine.ActiveObjects().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.isEnabled); }
+			get { return Engine.ActiveObjects(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.isEnabled); }
 		}
 		public Rect rect { set { viewport = value; } }
 		public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -276,7 +276,7 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, ~0); }
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
-			return Engine.ActiveObjects().Where(g => (layerMask & (1 << g.layer)) != 0 && Vector3.Distance(g.transform.position, position) <= radius)
+			return Engine.ActiveObjects(g => (layerMask & (1 << g.layer)) != 0 && Vector3.Distance(g.transform.position, position) <= radius)
 				.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.on && !c.destroyed).ToArray();
 		}
 		public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return OverlapSphere(position, radius, layerMask).Length > 0; }

@@ -176,7 +176,8 @@ namespace EngineStandIn
 
 		static bool Live(Behaviour b) { return b.awoken && b.isEnabled && !b.destroyed && !b.owner.pendingDestroy && b.owner.activeInHierarchy; }
 
-		internal static IEnumerable<GameObject> ActiveObjects() { return sceneObjects.Where(g => !g.destroyed && g.activeInHierarchy).ToArray(); }
+		// The live, active scene objects that match; the match is tested first, as it is cheaper than walking the parents.
+		internal static GameObject[] ActiveObjects(Func<GameObject, bool> match) { return sceneObjects.Where(g => match(g) && !g.destroyed && g.activeInHierarchy).ToArray(); }
 
 		internal static void KeepOnLoad(Object o)
 		{

@@ -191,9 +191,9 @@ namespace UnityEngine
 				Debug.LogError("BroadcastMessage " + method + " has no receiver!");
 		}
 
-		public static GameObject Find(string name) { return Engine.ActiveObjects().FirstOrDefault(g => g.objectName == name); }
-		public static GameObject FindGameObjectWithTag(string tag) { return Engine.ActiveObjects().FirstOrDefault(g => g.tagName == tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.ActiveObjects().Where(g => g.tagName == tag).ToArray(); }
+		public static GameObject Find(string name) { return Engine.ActiveObjects(g => g.objectName == name).FirstOrDefault(); }
+		public static GameObject FindGameObjectWithTag(string tag) { return Engine.ActiveObjects(g => g.tagName == tag).FirstOrDefault(); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.ActiveObjects(g => g.tagName == tag); }
 	}
 
 	public class Transform : Component
