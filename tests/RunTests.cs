@@ -11,7 +11,8 @@ public class RunTests
 	static GameController Game { get { return GameController.main; } }
 	static PlayerControl Player { get { return PlayerControl.main; } }
 
-	// Boosts/play, then Done; the first run's tutorial closes on a key.
+	// Boosts/play, then Done; the first run's tutorial closes on a key. The player is held up at the
+	// height it starts at, as the missing ground would.
 	static void StartRun(params string[] save)
 	{
 		Boosts(save);
@@ -29,9 +30,9 @@ public class RunTests
 		Play.Press("Results[1]");
 		Engine.Frames(3);
 		Play.Key("Return");
+		Hold();
 	}
 
-	// Holds the player up at its height, as the missing ground would.
 	static void Hold() { Engine.Ground(Player.GetComponent<CharacterController>(), true); }
 
 	static float TargetX { get { return GameObject.Find("Target Point").transform.position.x; } }
@@ -73,11 +74,11 @@ public class RunTests
 		Engine.Frames(3);
 		Assert.Contains(Engine.Screen, c => c.Style == "Tutorial[0]");
 		Play.Key("Return");
+		Hold();
 		Assert.True(Play.Shows("Distance: 0M") && Play.Shows("Best: 0M") && Play.Shows("100"), Play.Screen());
 		Assert.Equal(1, Player._flameLvl);
 		Assert.False(Game.armour1.used);
 		Assert.Equal(1, Game.runsTotal);
-		Hold();
 		Engine.Frames(60);
 		Assert.InRange(TargetX, 14, 16);
 		Assert.InRange(Player.transform.position.x, TargetX - 1, TargetX + 1);
@@ -92,7 +93,6 @@ public class RunTests
 		Play.Press("Boosts[2]");
 		Done();
 		Assert.True(Player.magnetActive);
-		Hold();
 		GameObject dream = ObjectPooler.main.GetSmallDreamInstance();
 		dream.transform.position = Player.transform.position + Vector3.up * 12.5f;
 		Engine.Frames(10);
@@ -112,7 +112,6 @@ public class RunTests
 	public void LevelPlacesPooledPlatformsAndSpawnsAheadAndChangesAreaWithRollback()
 	{
 		StartRun();
-		Hold();
 		List<GameObject> placed = new List<GameObject>();
 		HashSet<string> ahead = new HashSet<string>();
 		for (int i = 0; i < 95 * 60; i++)
@@ -141,16 +140,44 @@ public class RunTests
 	public void LeavingWhileABossComesInLetsTheNextRunChangeArea()
 	{
 		StartRun();
-		Hold();
 		FramesWhile(() => BossController.main.currentState == BossController.BossState.Waiting, 200 * 60);
 		Play.Key("Escape");
 		Play.Press("Main Menu");
 		StartRun();
-		Hold();
 		Engine.Frames(95 * 60);
 		Assert.Equal(1, AreaController.main.currentBackground);
 		Assert.False(AreaController.transitioning);
 		Assert.True(PlatformControllerScript.spawnEnemies);
+		Play.NoErrors();
+	}
+
+	// ---- J18 ----
+
+	[Fact]
+	public void ReturnSwingsSpaceJumpsTwiceAndBothKeysSlam()
+	{
+		StartRun();
+		float ground = Player.transform.position.y;
+		// The sword's cooldown counts from time 0.
+		Engine.Frames(15);
+		Assert.Null(Player.swordScript.GetComponentInChildren<TrailArc>());
+		Play.Key("Return");
+		Assert.NotNull(Player.swordScript.GetComponentInChildren<TrailArc>());
+		// Space within 0.05 s of Return would count as both keys.
+		Engine.Frames(5);
+		Engine.Key("Space", 12);
+		Engine.Frames(20);
+		float first = Player.transform.position.y;
+		Assert.True(first > 2);
+		Assert.True(first > 2);
+		Engine.Key("Space", 12);
+		Engine.Frames(14);
+		Assert.True(Player.transform.position.y > first);
+		Assert.True(Player.transform.position.y > 8);
+		Engine.Key("Return");
+		Engine.Key("Space");
+		Engine.Frames(10);
+		Assert.Equal(ground, Player.transform.position.y);
 		Play.NoErrors();
 	}
 }
