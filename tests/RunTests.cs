@@ -180,4 +180,44 @@ public class RunTests
 		Assert.Equal(ground, Player.transform.position.y);
 		Play.NoErrors();
 	}
+
+	// ---- J19 ----
+
+	static void Touch(GameObject pickup) { pickup.SendMessage("OnTriggerEnter", Player.collider); }
+
+	[Fact]
+	public void PickupsBankDreamsAndStartMagnetDashWithSteeringAndArmour()
+	{
+		StartRun();
+		float ground = Player.transform.position.y;
+		ObjectPooler.main.GetSmallDreamInstance().transform.position = Player.transform.position + Vector3.up;
+		Engine.Frames(2);
+		Assert.Equal(1, Game.totalDreams);
+		Assert.Equal(1, Player.pickupCount);
+		GameObject magnet = ObjectPooler.main.GetMagnetInstance();
+		Engine.Frame();
+		Touch(magnet);
+		Assert.True(Player.magnetActive);
+		GameObject dash = ObjectPooler.main.GetDashInstance();
+		Touch(dash);
+		Assert.False(dash.activeSelf);
+		Engine.Key("Space", 10);
+		Engine.Frames(60);
+		Assert.True(GameController.globalSpeed > 1.5f * Game.startSpeed);
+		Assert.True(Player.transform.position.y > ground + 1);
+		Touch(ObjectPooler.main.GetFlameInstance());
+		Assert.Equal(1, Player._flameLvl);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void DashWithTopUpgradeAndSetBonusUsesTheTopPower()
+	{
+		StartRun("int PickedModel=1", "int PickedHat=4", "int PickedArms=1004", "int PickedLegs=2004", "int PickedSword=3004", "int PickedSkin=6004", "int Upgrade3=5");
+		Assert.Equal(6, Game.GetPowerUpLevel(3));
+		Touch(ObjectPooler.main.GetDashInstance());
+		Engine.Frames((int)(7.5f * 60));
+		Assert.True(GameController.globalSpeed > 1.5f * Game.startSpeed);
+		Play.NoErrors();
+	}
 }
