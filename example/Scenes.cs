@@ -389,6 +389,7 @@ public static class Scenes
 			pcs.slamExplosion = Object("Slam Explosion", g).AddComponent<ParticleSystem>();
 			GameObject daze = Object("Daze", g);
 			pcs.daze = daze.AddComponent<ParticleRenderer>();
+			pcs.daze.enabled = false;
 			daze.AddComponent<AudioSource>();
 			GameObject flame = Object("Flame Sphere", g);
 			pcs.flameSphere = flame.AddComponent<ParticleSystem>();

@@ -220,4 +220,81 @@ public class RunTests
 		Assert.True(GameController.globalSpeed > 1.5f * Game.startSpeed);
 		Play.NoErrors();
 	}
+
+	// ---- J20 ----
+
+	// A trooper from the pool, standing on the ground ahead; the sword's cooldown has passed.
+	static GameObject Trooper()
+	{
+		Engine.Frames(15);
+		GameObject trooper = ObjectPooler.main.GetEnemyInstance();
+		trooper.transform.position = Player.transform.position + new Vector3(30, -0.3f, 0);
+		return trooper;
+	}
+
+	static GameObject Shot()
+	{
+		FramesWhile(() => Active("Projectile").Length == 0, 120);
+		return Active("Projectile")[0];
+	}
+
+	[Fact]
+	public void TrooperFiresAndTheSwordKillsItForDreams()
+	{
+		StartRun();
+		GameObject trooper = Trooper();
+		Assert.True(Shot().GetComponent<Projectile>().direction.x < 0);
+		Strike(trooper);
+		Assert.Equal("Dead", trooper.tag);
+		Engine.Frames(60);
+		Assert.Equal("Untagged", trooper.tag);
+		Assert.Equal(5, Player.pickupCount);
+		Assert.Equal(1, AchievementController.main.cumulativeConeKills);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void ReflectedShotKillsTheTrooperAndUnupgradedSwordLetsShotsThrough()
+	{
+		StartRun("int Upgrade6=4");
+		GameObject trooper = Trooper();
+		GameObject shot = Shot();
+		Vector3 aim = shot.GetComponent<Projectile>().direction;
+		Strike(shot);
+		Assert.Equal("Dead", shot.tag);
+		Assert.Equal(-aim, shot.GetComponent<Projectile>().direction);
+		shot.SendMessage("OnTriggerEnter", trooper.collider);
+		Engine.Frames(2);
+		Assert.Equal("Untagged", trooper.tag);
+		Assert.False(shot.activeSelf);
+		Assert.Equal(1, AchievementController.main.cumulativeReflects);
+
+		StartRun();
+		Trooper();
+		shot = Shot();
+		Strike(shot);
+		Assert.Equal("Projectile", shot.tag);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void RunningIntoAWallBreaksItAndStunsAndADeflectingSwordBreaksIt()
+	{
+		StartRun();
+		GameObject brick = ObjectPooler.main.GetWallInstance().transform.GetComponentInChildren<WallScript>().gameObject;
+		Assert.False(Player.pcs.daze.enabled);
+		Player.gameObject.SendMessage("OnControllerColliderHit", Engine.Hit(brick));
+		Assert.Equal("Untagged", brick.tag);
+		Assert.True(Player.pcs.daze.enabled);
+		Engine.Frames(70);
+		Assert.False(Player.pcs.daze.enabled);
+
+		StartRun("int Upgrade6=2");
+		Engine.Frames(15);
+		brick = ObjectPooler.main.GetWallInstance().transform.GetComponentInChildren<WallScript>().gameObject;
+		Strike(brick);
+		Assert.Equal("Untagged", brick.tag);
+		Assert.False(Player.pcs.daze.enabled);
+		Play.NoErrors();
+	}
 }
