@@ -297,4 +297,41 @@ public class RunTests
 		Assert.False(Player.pcs.daze.enabled);
 		Play.NoErrors();
 	}
+
+	// ---- J21 ----
+
+	static BossController.BossState BossState { get { return BossController.main.currentState; } }
+
+	// Waits for the boss's next bomb or grenade, sends it back with the sword and lets it reach the boss.
+	static void HitBoss(GameObject boss)
+	{
+		GameObject thrown = null;
+		FramesWhile(() => (thrown = Active("Bomb").Concat(Active("Grenade")).FirstOrDefault()) == null, 60 * 60);
+		Strike(thrown);
+		thrown.SendMessage("OnTriggerEnter", boss.collider);
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	public void BossComesAfterItsTimerTakesThreeDeflectedHitsDiesAndPaysDreams(int which)
+	{
+		StartRun();
+		BossController.main.nextBoss = which;
+		FramesWhile(() => BossState != BossController.BossState.Fighting, 240 * 60);
+		Assert.True(Time.time > 140);
+		GameObject boss = Active("Enemy").Single(g => g.GetComponent<BossScript>() != null);
+		Assert.Equal(which == 0, boss.GetComponent<BossCargoShipScript>() != null);
+		HitBoss(boss);
+		HitBoss(boss);
+		Assert.Equal(BossController.BossState.Fighting, BossState);
+		HitBoss(boss);
+		int dreams = Player.pickupCount;
+		Engine.Frames(2);
+		Assert.Equal(BossController.BossState.Dying, BossState);
+		Engine.Frames(4 * 60);
+		Assert.True(Player.pickupCount >= dreams + 100);
+		Assert.Equal(1, Player.metricBossKills);
+		Play.NoErrors();
+	}
 }
