@@ -331,7 +331,61 @@ public class RunTests
 		Assert.Equal(BossController.BossState.Dying, BossState);
 		Engine.Frames(4 * 60);
 		Assert.True(Player.pickupCount >= dreams + 100);
-		Assert.Equal(1, Player.metricBossKills);
+		Die();
+		Assert.Equal(1, Game.totalBossKills);
+		Play.NoErrors();
+	}
+
+	// ---- J22 ----
+
+	static void Hit(GameObject hazard) { Player.gameObject.SendMessage("OnControllerColliderHit", Engine.Hit(hazard)); }
+
+	[Theory]
+	[InlineData("Spike")]
+	[InlineData("Enemy")]
+	[InlineData("Projectile")]
+	public void HazardEndsTheRunAndRecordsTheBestAndTheKills(string hazard)
+	{
+		StartRun();
+		Strike(Trooper());
+		Engine.Frames(30);
+		Hit(hazard == "Spike" ? ObjectPooler.main.GetSpikeInstance(0)
+			: hazard == "Enemy" ? ObjectPooler.main.GetEnemyInstance()
+			: ObjectPooler.main.GetProjectileInstance(Player.transform.position, Quaternion.identity));
+		Assert.True(Player.isDead);
+		Engine.Frames(2);
+		Assert.True(Play.Shows("Skip"));
+		Assert.True(Game.highestScore > 0);
+		Assert.Equal(Player.endScore, Game.highestScore);
+		Assert.Equal(1, Game.totalKills);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void ArmourTakesAHitDashRunsThroughAndFallingKillsAnyway()
+	{
+		Boosts("int armour2=1");
+		Play.Press("Boosts[2]");
+		Done();
+		Assert.Equal(2, Player._flameLvl);
+		GameObject spike = ObjectPooler.main.GetSpikeInstance(0);
+		Hit(spike);
+		Assert.False(Player.isDead);
+		Assert.Equal(0, Player._flameLvl);
+		Assert.False(spike.collider.enabled);
+		Engine.Frames(10);
+		Touch(ObjectPooler.main.GetDashInstance());
+		GameObject trooper = ObjectPooler.main.GetEnemyInstance();
+		Engine.Frame();
+		Hit(trooper);
+		Engine.Frames(2);
+		Assert.False(Player.isDead);
+		Assert.Equal("Untagged", trooper.tag);
+		Touch(ObjectPooler.main.GetFlameInstance());
+		Touch(ObjectPooler.main.GetFlameInstance());
+		Engine.Ground(Player.GetComponent<CharacterController>(), false);
+		FramesWhile(() => !Player.isDead, 10 * 60);
+		Assert.True(Player.transform.position.y <= -20);
 		Play.NoErrors();
 	}
 }
