@@ -1,6 +1,7 @@
 // The run (scene 1), jobs J16-J25: started from the start screen as a player starts it; contacts the
 // missing physics would report are delivered by SendMessage to the objects of the scene.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using EngineStandIn;
 using UnityEngine;
@@ -34,6 +35,8 @@ public class RunTests
 	}
 
 	static void Hold() { Engine.Ground(Player.GetComponent<CharacterController>(), true); }
+
+	static bool Drawn(string style) { return Engine.Screen.Any(c => c.Style == style); }
 
 	static float TargetX { get { return GameObject.Find("Target Point").transform.position.x; } }
 
@@ -72,7 +75,7 @@ public class RunTests
 		Play.Press("Buy");
 		Play.Press("Results[1]");
 		Engine.Frames(3);
-		Assert.Contains(Engine.Screen, c => c.Style == "Tutorial[0]");
+		Assert.True(Drawn("Tutorial[0]"));
 		Play.Key("Return");
 		Hold();
 		Assert.True(Play.Shows("Distance: 0M") && Play.Shows("Best: 0M") && Play.Shows("100"), Play.Screen());
@@ -386,6 +389,146 @@ public class RunTests
 		Engine.Ground(Player.GetComponent<CharacterController>(), false);
 		FramesWhile(() => !Player.isDead, 10 * 60);
 		Assert.True(Player.transform.position.y <= -20);
+		Play.NoErrors();
+	}
+
+	// ---- J23 ----
+
+	// The revive's flash, the new player's slam from above and the HUD coming back.
+	static void Revived()
+	{
+		Engine.Frames(20);
+		Assert.False(Player.isDead);
+		Assert.True(Player.transform.position.y > 5);
+		Assert.True(Drawn("InGame[2]"));
+	}
+
+	[Fact]
+	public void PayingDreamsRevivesAndRaisesTheCost()
+	{
+		StartRun("int TotalDreams=1200");
+		Die();
+		Play.Press("1000");
+		Revived();
+		Assert.Equal(200, Game.totalDreams);
+		Assert.Equal(1500, Game.ReviveDreamCost);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void ShortOfDreamsNothingHappensAndTheTimerLeadsToResults()
+	{
+		StartRun("int TotalDreams=500");
+		Die();
+		Play.Press("1000");
+		Assert.True(Player.isDead);
+		Assert.Equal(500, Game.totalDreams);
+		Engine.Frames(5 * 60);
+		Assert.True(Play.Shows("Main Menu"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void TokenThenGemsRevive()
+	{
+		// The first-revive achievement, which pays a token, is done already.
+		StartRun("int revive=1", "int TotalGems=5", "int AchievementComplete21=1");
+		Die();
+		Assert.True(Play.Shows("Free"));
+		Play.Press("Revive[3]");
+		Revived();
+		Assert.Equal(0, Game.revive.count);
+		Die();
+		Assert.True(Play.Shows("2"));
+		Play.Press("Revive[3]");
+		Revived();
+		Assert.Equal(3, Game.totalGems);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void AdRevivesOnceARun()
+	{
+		StartRun();
+		Die();
+		Play.Press("WATCH AD");
+		Revived();
+		Die();
+		Assert.False(Play.Shows("WATCH AD"));
+		Play.NoErrors();
+	}
+
+	// ---- J24 ----
+
+	[Fact]
+	public void ResultsShowTheRunAndMainMenuSavesAndGoesBack()
+	{
+		StartRun();
+		Engine.Frames(120);
+		Die();
+		Play.Press("Skip");
+		Engine.Frames(60);
+		string distance = Player.endScore.ToString();
+		Assert.True(Player.endScore > 20);
+		Assert.True(Play.Shows(distance) && Play.Shows("Distance Travelled") && Play.Shows("Personal Best"));
+		Play.Press("Main Menu");
+		Engine.Frames(3);
+		Assert.Equal("MainMenu", Engine.LoadedSceneName);
+		Assert.True(Play.Shows("Store"));
+		Assert.Contains("int HighestScore=" + distance, File.ReadAllLines(Engine.PlayerPrefsPath));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void ResultsBoostButtonOpensBoostsForTheNextRun()
+	{
+		StartRun("int TotalDreams=500");
+		Die();
+		Play.Press("Skip");
+		Engine.Frames(60);
+		Play.Press("Results[1]");
+		Assert.True(Play.Shows("Boosts"));
+		Play.Press("Buy");
+		Play.Press("Results[1]");
+		Engine.Frames(2);
+		Assert.Equal(2, Game.runsTotal);
+		Assert.False(Player.isDead);
+		Assert.Equal(1, Player._flameLvl);
+		Play.NoErrors();
+	}
+
+	// ---- J25 ----
+
+	[Fact]
+	public void EscapePausesResumeGoesOnAndThePauseButtonsMainMenuSaves()
+	{
+		StartRun();
+		Engine.Frames(60);
+		Play.Key("Escape");
+		Assert.Equal(0, Time.timeScale);
+		float x = TargetX;
+		Engine.Frames(30);
+		Assert.Equal(x, TargetX);
+		Play.Press("Resume");
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(TargetX > x);
+		Play.Press("InGame[2]");
+		Play.Press("Main Menu");
+		Engine.Frames(3);
+		Assert.Equal("MainMenu", Engine.LoadedSceneName);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Contains("int runsTotal=1", File.ReadAllLines(Engine.PlayerPrefsPath));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void EscapeWhileDeadDoesNotPause()
+	{
+		StartRun();
+		Die();
+		Play.Key("Escape");
+		Assert.False(Play.Shows("Resume"));
+		Assert.True(Play.Shows("Skip"));
 		Play.NoErrors();
 	}
 }
