@@ -30,6 +30,7 @@ public class RunTests
 	{
 		Play.Press("Results[1]");
 		Engine.Frames(3);
+		Assert.True(Drawn("Tutorial[0]"));
 		Play.Key("Return");
 		Hold();
 	}
@@ -38,7 +39,9 @@ public class RunTests
 
 	static bool Drawn(string style) { return Engine.Screen.Any(c => c.Style == style); }
 
-	static float TargetX { get { return GameObject.Find("Target Point").transform.position.x; } }
+	static float TargetX { get { return Game.GetTargetXPos(); } }
+
+	static BossController.BossState BossState { get { return BossController.main.currentState; } }
 
 	static GameObject[] Active(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
 
@@ -73,12 +76,8 @@ public class RunTests
 	{
 		Boosts("int TotalDreams=600");
 		Play.Press("Buy");
-		Play.Press("Results[1]");
-		Engine.Frames(3);
-		Assert.True(Drawn("Tutorial[0]"));
-		Play.Key("Return");
-		Hold();
-		Assert.True(Play.Shows("Distance: 0M") && Play.Shows("Best: 0M") && Play.Shows("100"), Play.Screen());
+		Done();
+		Assert.True(Play.Shows("Distance: 0M") && Play.Shows("Best: 0M") && Play.Shows("100"));
 		Assert.Equal(1, Player._flameLvl);
 		Assert.False(Game.armour1.used);
 		Assert.Equal(1, Game.runsTotal);
@@ -133,7 +132,7 @@ public class RunTests
 		Assert.Superset(new HashSet<string> { "Dream(Clone)", "Spike(Clone)", "Cone Trooper(Clone)" }, ahead);
 		Assert.Equal(1, AreaController.main.currentBackground);
 		Assert.True(AreaController.main.backgrounds[1].activeSelf && !AreaController.main.backgrounds[0].activeSelf);
-		int rollback = GameObject.Find("Target Point").GetComponent<TargetPointScript>().rollback;
+		float rollback = Game.GetRollbackDistance();
 		Assert.True(rollback >= 100 && rollback % 100 == 0);
 		Assert.InRange(Player.score, TargetX + rollback - 1, TargetX + rollback + 1);
 		Play.NoErrors();
@@ -143,10 +142,12 @@ public class RunTests
 	public void LeavingWhileABossComesInLetsTheNextRunChangeArea()
 	{
 		StartRun();
-		FramesWhile(() => BossController.main.currentState == BossController.BossState.Waiting, 200 * 60);
+		FramesWhile(() => BossState == BossController.BossState.Waiting, 200 * 60);
 		Play.Key("Escape");
 		Play.Press("Main Menu");
-		StartRun();
+		Play.Press("StartAndStore[2]");
+		Play.Press("Results[1]");
+		Hold();
 		Engine.Frames(95 * 60);
 		Assert.Equal(1, AreaController.main.currentBackground);
 		Assert.False(AreaController.transitioning);
@@ -171,7 +172,6 @@ public class RunTests
 		Engine.Key("Space", 12);
 		Engine.Frames(20);
 		float first = Player.transform.position.y;
-		Assert.True(first > 2);
 		Assert.True(first > 2);
 		Engine.Key("Space", 12);
 		Engine.Frames(14);
@@ -302,8 +302,6 @@ public class RunTests
 	}
 
 	// ---- J21 ----
-
-	static BossController.BossState BossState { get { return BossController.main.currentState; } }
 
 	// Waits for the boss's next bomb or grenade, sends it back with the sword and lets it reach the boss.
 	static void HitBoss(GameObject boss)
