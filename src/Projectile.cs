@@ -60,6 +60,7 @@ public class Projectile : MonoBehaviour {
 			
 			// Resets state for pool reuse before disabling the object.
 			death = false;
+			redirected = false;
 			collider.enabled = true;
 			collider.isTrigger = false;
 			tag = origTag;

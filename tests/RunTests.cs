@@ -271,6 +271,11 @@ public class RunTests
 		Assert.Equal("Untagged", trooper.tag);
 		Assert.False(shot.activeSelf);
 		Assert.Equal(1, AchievementController.main.cumulativeReflects);
+		Trooper();
+		GameObject again = Shot();
+		Assert.Same(shot, again);
+		Strike(again);
+		Assert.Equal("Dead", again.tag);
 
 		StartRun();
 		Trooper();
