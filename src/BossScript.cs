@@ -57,8 +57,8 @@ public abstract class BossScript : MonoBehaviour {
         for (int i = 0; i < dreamReward; i ++) {
             GameObject dream = ObjectPooler.main.GetSmallDreamInstance ();
             dream.transform.position = GameController.main.targetPoint.transform.position + pos;
-            dream.GetComponent<PickupDream> ().MoveToBank (true);
             dream.GetComponent<PickupDream> ().pickupAmount = 1;
+            dream.GetComponent<PickupDream> ().MoveToBank (true);
             // Rewards come out one every 0.02 seconds, e.g. 5 rewards over about 0.1 seconds.
             yield return new WaitForSeconds (0.02f);
         }

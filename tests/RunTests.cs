@@ -322,7 +322,7 @@ public class RunTests
 	[InlineData(1)]
 	public void BossComesAfterItsTimerTakesThreeDeflectedHitsDiesAndPaysDreams(int which)
 	{
-		StartRun();
+		StartRun("int Upgrade0=5");
 		BossController.main.nextBoss = which;
 		FramesWhile(() => BossState != BossController.BossState.Fighting, 240 * 60);
 		Assert.True(Time.time > 140);
@@ -336,7 +336,8 @@ public class RunTests
 		Engine.Frames(2);
 		Assert.Equal(BossController.BossState.Dying, BossState);
 		Engine.Frames(4 * 60);
-		Assert.True(Player.pickupCount >= dreams + 100);
+		// 100 from the boss, 5 from each of its troopers.
+		Assert.Equal(dreams + 100 + 5 * (which + 1), Player.pickupCount);
 		Die();
 		Assert.Equal(1, Game.totalBossKills);
 		Play.NoErrors();
