@@ -4,7 +4,6 @@
 // (src/Data); missing art is blank placeholders.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
