@@ -294,12 +294,6 @@ namespace EngineStandIn
 			controller.floor = grounded ? controller.transform.position.y : (float?)null;
 		}
 
-		/// <summary>A collision message's argument, for delivering OnCollisionEnter/Stay by SendMessage.</summary>
-		public static UnityEngine.Collision Collision(UnityEngine.GameObject other, UnityEngine.Vector3 relativeVelocity)
-		{
-			return new UnityEngine.Collision { other = other, relative = relativeVelocity };
-		}
-
 		/// <summary>OnControllerColliderHit's argument.</summary>
 		public static UnityEngine.ControllerColliderHit Hit(UnityEngine.GameObject other) { return new UnityEngine.ControllerColliderHit { other = other }; }
 	}

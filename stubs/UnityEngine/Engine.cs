@@ -111,8 +111,7 @@ namespace EngineStandIn
 			PlayerPrefs.Save();
 		}
 
-		/// <summary>Sends a message (such as OnApplicationPause with true) to every live script.</summary>
-		public static void SendToAll(string message, object value)
+		static void SendToAll(string message, object value)
 		{
 			foreach (Behaviour b in behaviours.ToArray())
 				if (!b.destroyed && b.owner.activeInHierarchy) Send(b, message, value);
