@@ -950,6 +950,11 @@ int CCLength() {
 	/// </summary>
 	public override void OnPop() {
 		cs.UpdateFullModel(curentModel);
+		CustomizeController.main.ChangeHat(GameController.main.modelItemSelection[GameController.main.modelPicked][0]);
+		CustomizeController.main.ChangeArming(GameController.main.modelItemSelection[GameController.main.modelPicked][1]);
+		CustomizeController.main.ChangeLegging(GameController.main.modelItemSelection[GameController.main.modelPicked][2]);
+		CustomizeController.main.ChangeSword(GameController.main.modelItemSelection[GameController.main.modelPicked][3]);
+		CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);
 		MonoBehaviour.Destroy(cs.gameObject);
 		Unibiller.onPurchaseComplete -= OnPurchaseComplete;
 		Unibiller.onPurchaseFailed -= OnPurchaseFailed;

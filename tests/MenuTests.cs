@@ -171,6 +171,24 @@ public class MenuTests
 		Play.NoErrors();
 	}
 
+	// J6: leaving from the Hero tab after looking at the other model keeps the outfit that is worn.
+	[Fact]
+	public void BackFromTheHeroTabKeepsTheWornOutfit()
+	{
+		Play.Start("string ShownTutorials=Shop", "int 3=1", "int 1003=1", "int 2003=1", "int 3003=1", "int 5003=1",
+			"int PickedHat=3", "int PickedArms=1003", "int PickedLegs=2003", "int PickedSword=3003", "int PickedSkin=5003",
+			"int modelItemSelection00=3", "int modelItemSelection01=1003", "int modelItemSelection02=2003", "int modelItemSelection03=3003",
+			"int modelItemSelection04=5003");
+		Play.Press("Store");
+		Play.Press("Hero");
+		Play.Press("SharedButtons[2]");
+		Play.Press("Back");
+		Assert.True(Saved("int PickedHat=3") && Saved("int PickedSword=3003") && Saved("int PickedSkin=5003"));
+		Restart();
+		Assert.True(GameController.main.hatPicked == 3 && GameController.main.setBonusActive);
+		Play.NoErrors();
+	}
+
 	// J6: too little currency offers the bank, on the page of the missing currency.
 	[Fact]
 	public void TooFewGemsOpenTheBankOnItsGemPage()
