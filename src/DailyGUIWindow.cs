@@ -382,13 +382,12 @@ public class DailyGUIWindow : BaseGUI
                     // survives a restart, though the gem total waits for SaveGame in OnPop.
                     GameController.main.totalGems -= GameController.main.SpinnerSpins + 1;
 
-                    // This builder is never passed to RecordEvent, so paid spins are not sent to
-                    // analytics here.
                     var eventBuilder = new DeltaDNA.EventBuilder()
                    .AddParam("productsSpent", new DeltaDNA.ProductBuilder()
                    .AddVirtualCurrency("Gems", "Premium", GameController.main.SpinnerSpins + 1))
                    .AddParam("productsReceived", new DeltaDNA.ProductBuilder()
                    .AddItem("Free Spin", "Spinner Spin", 1));
+                    DeltaDNA.DDNA.Instance.RecordEvent("transaction", eventBuilder);
 
                     GameController.main.SpinnerSpins++;
                     SpinAvailable = true;

@@ -145,6 +145,7 @@ public class RewardTests
 		Play.Start(LastPlayed(0, "int FreeSpinAvailable=0", "int spinnerAdsWatched=5", "int spinnerSpins=2", "int TotalGems=5"));
 		OpenSpinner();
 		Play.Press("SPIN    3");
+		Assert.True(Play.Logged("DeltaDNA event transaction {productsSpent=[virtualCurrency Gems (Premium) 3], productsReceived=[item Free Spin (Spinner Spin) x1]}"));
 		Assert.Equal(2, GameController.main.totalGems);
 		Assert.Equal(3, GameController.main.SpinnerSpins);
 		Assert.True(Play.Shows("SPIN WHEEL"));
