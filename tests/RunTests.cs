@@ -193,10 +193,14 @@ public class RunTests
 	{
 		StartRun();
 		float ground = Player.transform.position.y;
-		ObjectPooler.main.GetSmallDreamInstance().transform.position = Player.transform.position + Vector3.up;
+		// A formation's dream above the body is taken where it touches the body's box; one higher up stays.
+		ObjectPooler.main.GetSmallDreamInstance().transform.position = Player.transform.position + Vector3.up * 2.4f;
+		GameObject high = ObjectPooler.main.GetSmallDreamInstance();
+		high.transform.position = Player.transform.position + Vector3.up * 3.5f;
 		Engine.Frames(2);
 		Assert.Equal(1, Game.totalDreams);
 		Assert.Equal(1, Player.pickupCount);
+		Assert.True(high.activeSelf);
 		GameObject magnet = ObjectPooler.main.GetMagnetInstance();
 		Engine.Frame();
 		Touch(magnet);

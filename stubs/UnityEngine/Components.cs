@@ -263,7 +263,8 @@ namespace UnityEngine
 		public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
 	}
 
-	// Plain physics: overlaps test objects' positions against the radius; rays find nothing.
+	// Plain physics: a sphere overlaps a collider when the nearest point of the collider's box is within
+	// its radius; rays find nothing.
 	public class Physics
 	{
 		public static Vector3 gravity { set { } }
@@ -276,9 +277,15 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, ~0); }
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
-			return Engine.ActiveObjects(g => (layerMask & (1 << g.layer)) != 0 && Vector3.Distance(g.transform.position, position) <= radius)
-				.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.on && !c.destroyed).ToArray();
+			return Engine.ActiveObjects(g => (layerMask & (1 << g.layer)) != 0)
+				.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.on && !c.destroyed && Reaches(c.bounds, position, radius)).ToArray();
 		}
+		static bool Reaches(Bounds box, Vector3 position, float radius)
+		{
+			Vector3 d = position - box.center, e = box.extents;
+			return new Vector3(Outside(d.x, e.x), Outside(d.y, e.y), Outside(d.z, e.z)).magnitude <= radius;
+		}
+		static float Outside(float distance, float extent) { return System.Math.Max(System.Math.Abs(distance) - System.Math.Abs(extent), 0); }
 		public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return OverlapSphere(position, radius, layerMask).Length > 0; }
 	}
 }
