@@ -21,9 +21,8 @@ public class BarricadeConeTrooperSpawn : LevelSpawns {
     if (PlatformControllerScript.spawnEnemies) {
       GameObject g = ObjectPooler.main.GetEnemyInstance();
       GameObject c = ObjectPooler.main.GetCrateInstance();
-      // The crate is read before the null check below, so a null crate throws here.
-      c.rigidbody.isKinematic = true;
       if (g && c) {
+        c.rigidbody.isKinematic = true;
         if (!onPlatform) {
           g.transform.position = new Vector3(0.0f, -0.3f, 0.0f);
           c.transform.position = new Vector3(-2.1f, 1.05f, -1.2f);

@@ -92,8 +92,8 @@ public class BossCargoShipScript : BossScript
 			if (Time.time > boss0TimeLastCrate + bossSpeedMult * (boss0TimeBetweenCrates + boss0CrateTimeOffset) && 
 			    	boss0DropCount < boss0CountTillBomb + boss0CountTillBombOffset && !boss0BombCountdown) {
 				boss0CrateGO = ObjectPooler.main.GetCrateInstance ();
-				boss0CrateGO.rigidbody.isKinematic = false;
 				if (boss0CrateGO) {
+					boss0CrateGO.rigidbody.isKinematic = false;
 					coneTrooper1.animation.Rewind ();
 					coneTrooper1.animation.Play ();
 					boss0CrateGO.rigidbody.velocity = Vector3.zero;

@@ -327,6 +327,9 @@ public class RunTests
 	public void BossComesAfterItsTimerTakesThreeDeflectedHitsDiesAndPaysDreams(int which)
 	{
 		StartRun("int Upgrade0=5");
+		// The crates are all out, so a barricade spawn and the cargo ship go without.
+		while (ObjectPooler.main.GetCrateInstance()) { }
+		Assert.Empty(new BarricadeConeTrooperSpawn(0, -1, 10, LevelSpawns.spawnPlace.BOTH).GetSpawns(false));
 		BossController.main.nextBoss = which;
 		FramesWhile(() => BossState != BossController.BossState.Fighting, 240 * 60);
 		Assert.True(Time.time > 140);
