@@ -116,9 +116,8 @@ public class PlatformControllerScript : MonoBehaviour {
 
         LevelSpawns spawn = GetRandomFromList(LevelSpawns.spawnPlace.BOTTOM);
 
-        // nextTime is scaled by the same accel, so a faster run also lets entries become due
-        // sooner.
-        if (spawn != null && spawn.nextTime * accel < Time.time) {
+        // nextTime is a time, not a gap, so accel does not scale it.
+        if (spawn != null && spawn.nextTime < Time.time) {
           if (spawn.spawnChance > UnityEngine.Random.value) {
             spawn.SetNextTime(Time.time);
             ArrayList list = spawn.GetSpawns(false);
@@ -188,7 +187,7 @@ public class PlatformControllerScript : MonoBehaviour {
 
       LevelSpawns spawn = GetRandomFromList(LevelSpawns.spawnPlace.TOP);
 
-      if (spawn != null && spawn.nextTime * accel < Time.time) {
+      if (spawn != null && spawn.nextTime < Time.time) {
         // The platform must be wider than half the spawn's spawnOffset, or nothing is placed on
         // it.
         if (spawned.collider.bounds.size.x - spawn.spawnOffset / 2 > 0) {

@@ -148,7 +148,10 @@ public class RunTests
 		Play.Press("StartAndStore[2]");
 		Play.Press("Results[1]");
 		Hold();
-		Engine.Frames(95 * 60);
+		// The next run's spikes and troopers come as soon as the first run's did.
+		int start = Engine.FrameCount;
+		FramesWhile(() => !Active("Spike").Concat(Active("Enemy")).Any(), 20 * 60);
+		Engine.Frames(95 * 60 - (Engine.FrameCount - start));
 		Assert.Equal(1, AreaController.main.currentBackground);
 		Assert.False(AreaController.transitioning);
 		Assert.True(PlatformControllerScript.spawnEnemies);
