@@ -18,6 +18,7 @@ public class PickupDream : MonoBehaviour {
 	static float timeLastPickUp = -1;
 	bool movingToPlayer;
 	bool movingToBar;
+	bool notForMission;
 	/// <summary>
 	/// Kept at 1 to 6 by PlaySound, so the branches for 7 to 10 are never reached.
 	/// </summary>
@@ -47,7 +48,7 @@ public class PickupDream : MonoBehaviour {
 				movingToPlayer = false;
 				PlaySound();
 				GameController.main.playerControl.AddDreams (pickupAmount);
-				MissionController.main.CoinCollected(largeDream);
+				if (!notForMission) MissionController.main.CoinCollected(largeDream);
 				StartCoroutine(Deactivate());
 			}
 
@@ -64,12 +65,13 @@ public class PickupDream : MonoBehaviour {
 	public void MoveToPlayer(bool doNotCountTowardsMission = false)
 	{
 		movingToPlayer = true;
+		notForMission = doNotCountTowardsMission;
 	}
 	
 	public void MoveToBank(bool doNotCountTowardsMission = false){
 		PlaySound();
 		GameController.main.playerControl.AddDreams (pickupAmount);
-        
+		if (!doNotCountTowardsMission) MissionController.main.CoinCollected(largeDream);
 		StartCoroutine(Deactivate());
 	}
 
@@ -125,6 +127,7 @@ public class PickupDream : MonoBehaviour {
 		deactivate = true;
 		movingToPlayer = false;
 		movingToBar = false;
+		notForMission = false;
 		float waitTime = Time.time + 0.5f;
 		
 		// Particle settings and scale are saved so the pooled orb is restored before it is

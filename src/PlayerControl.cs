@@ -617,7 +617,6 @@ public class PlayerControl : MonoBehaviour
 						{		
 							if(col.tag == "Enemy")
 							{
-								metricSlamAttackKills++;
 								// Death Damage!
 								Attack(col.gameObject,"gs");
 							}
@@ -1384,9 +1383,9 @@ public class PlayerControl : MonoBehaviour
 			}
 			
 			// Check Enemy Kills
-			if (metricSlamAttackKills+metricAttackHitCount>0) 
+			if (metricAttackHitCount>0) 
 			{
-				GameController.main.totalKills+=metricSlamAttackKills+metricAttackHitCount;
+				GameController.main.totalKills+=metricAttackHitCount;
 			}
 
 			// Post the records to the leaderboards

@@ -187,6 +187,31 @@ public class RunTests
 		Play.NoErrors();
 	}
 
+	[Fact]
+	public void TopSlamKillsAndBanksAroundItAndEachCountsOnce()
+	{
+		int today = System.DateTime.Today.DayOfYear;
+		StartRun("int Upgrade7=5", "int MissionNum=1", "int lastDailyDay=" + today, "int MissionLastDayPlayed=" + today);
+		Engine.Key("Space", 12);
+		Engine.Frames(20);
+		GameObject trooper = ObjectPooler.main.GetEnemyInstance();
+		trooper.transform.position = Player.transform.position + new Vector3(4, -3, 0);
+		ObjectPooler.main.GetSmallDreamInstance().transform.position = Player.transform.position + new Vector3(5, -2, 0);
+		Engine.Key("Return");
+		Engine.Key("Space");
+		FramesWhile(() => !Player.GetComponent<CharacterController>().isGrounded, 30);
+		Assert.Equal(1, Player.pickupCount);
+		Assert.Equal(1, MissionController.main.currentGoal);
+		// The trooper's dreams come to the player without counting for the mission.
+		Engine.Frames(60);
+		Assert.Equal("Untagged", trooper.tag);
+		Assert.Equal(6, Player.pickupCount);
+		Assert.Equal(1, MissionController.main.currentGoal);
+		Die();
+		Assert.Equal(1, Game.totalKills);
+		Play.NoErrors();
+	}
+
 	// ---- J19 ----
 
 	static void Touch(GameObject pickup) { pickup.SendMessage("OnTriggerEnter", Player.collider); }
