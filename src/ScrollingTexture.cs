@@ -34,12 +34,12 @@ public class ScrollingTexture : MonoBehaviour {
         if (!decay)
           speed = Mathf.Clamp(scrollSpeed * (((float)GameController.globalSpeed / (float)GameController.main.startSpeed)) * speedBoost, minScrollSpeed, Mathf.Infinity);
         else
-          speed = Mathf.Clamp(2 * scrollSpeed - scrollSpeed * (((float)GameController.globalSpeed / (float)GameController.main.startSpeed)) * speedBoost, Mathf.NegativeInfinity, minScrollSpeed);
+          speed = Mathf.Clamp(2 * scrollSpeed - scrollSpeed * (((float)GameController.globalSpeed / (float)GameController.main.startSpeed)) * speedBoost, minScrollSpeed, Mathf.Infinity);
       } else {
         if (!decay)
           speed = Mathf.Clamp(scrollSpeed * (((float)GameController.globalSpeed / (float)GameController.main.startSpeed)) * speedBoost, Mathf.NegativeInfinity, minScrollSpeed);
         else
-          speed = Mathf.Clamp(2 * scrollSpeed - scrollSpeed * (((float)GameController.globalSpeed / (float)GameController.main.startSpeed)) * speedBoost, minScrollSpeed, Mathf.Infinity);
+          speed = Mathf.Clamp(2 * scrollSpeed - scrollSpeed * (((float)GameController.globalSpeed / (float)GameController.main.startSpeed)) * speedBoost, Mathf.NegativeInfinity, minScrollSpeed);
       }
       // Offset keeps growing without limit; the texture is offset by it each frame.
       offset += Time.deltaTime * speed;

@@ -81,7 +81,12 @@ public class RunTests
 		Assert.Equal(1, Player._flameLvl);
 		Assert.False(Game.armour1.used);
 		Assert.Equal(1, Game.runsTotal);
+		// A ground texture that slows as the run speeds up still scrolls at the start speed.
+		ScrollingTexture ground = Game.targetPoint.GetComponentInChildren<ScrollingTexture>();
+		ground.decay = true;
+		float offset = ground.renderer.material.GetTextureOffset("_MainTex").x;
 		Engine.Frames(60);
+		Assert.True(ground.renderer.material.GetTextureOffset("_MainTex").x > offset);
 		Assert.InRange(TargetX, 14, 16);
 		Assert.InRange(Player.transform.position.x, TargetX - 1, TargetX + 1);
 		Assert.True(Play.Shows("Distance: " + (int)Player.score + "M"));
