@@ -105,7 +105,7 @@ public class EnemyScript : MonoBehaviour {
 						// shots aimed after the player has died.
 						Vector3 variance = Random.insideUnitSphere;
 						Vector3 dir = aimObjectFarPos + variance;
-						float ang = Mathf.Atan (dir.y / dir.x);
+						float ang = Mathf.Atan ((dir.y - projectilePoint.transform.position.y) / (dir.x - projectilePoint.transform.position.x));
 						if (ang < 70f / 180f * Mathf.PI) {
 							GameObject ball = ObjectPooler.main.GetProjectileInstance (projectilePoint.transform.position, Quaternion.identity);
 							Projectile b = ball.GetComponent<Projectile> ();
@@ -134,8 +134,9 @@ public class EnemyScript : MonoBehaviour {
 							audio.volume = GameController.main.soundVolume;
 							audio.Play ();
 						} else {
-							// A rejected shot cancels the charge; time is not reset, so the check
-							// repeats on the next frame.
+							// A rejected shot cancels the charge and restarts the interval, so the
+							// charge does not start again on the next frame.
+							time = Time.time;
 							gunWarmup.Stop ();
 							isCharging = false;
 						}
