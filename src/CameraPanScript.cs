@@ -54,17 +54,18 @@ public class CameraPanScript : MonoBehaviour {
 						
 		if((llr != 0 || fbr != 0))
 		{
-			// Translate uses the pivot's own axes, so panning follows its rotation. An axis that
-			// leaves the ±200 range is undone on its own, while the other axis keeps its step.
+			// Translate uses the pivot's own axes, so panning follows its rotation. A world axis
+			// that leaves the ±200 range is put back on its own, while the other axis keeps its step.
+			Vector3 lastPos = cameraTarget.transform.position;
 			cameraTarget.transform.Translate(new Vector3(llr,0,fbr));
 			
 			if(cameraTarget.transform.position.x < -200 || cameraTarget.transform.position.x > 200)
 			{
-				cameraTarget.transform.Translate(new Vector3(-llr,0,0));
+				cameraTarget.transform.Translate(new Vector3(lastPos.x - cameraTarget.transform.position.x,0,0), Space.World);
 			}
 			if(cameraTarget.transform.position.z < -200 || cameraTarget.transform.position.z > 200)
 			{
-				cameraTarget.transform.Translate(new Vector3(0,0,-fbr));
+				cameraTarget.transform.Translate(new Vector3(0,0,lastPos.z - cameraTarget.transform.position.z), Space.World);
 			}
 			
 			CameraCheck();
