@@ -876,7 +876,7 @@ public class PlayerControl : MonoBehaviour
 			magnetOld = newMagnet;
 		}
 		pcs.magnet.SetActive(true);
-		pcs.magnet.audio.volume *= GameController.main.soundVolume;
+		pcs.magnet.audio.volume = GameController.main.soundVolume;
 		// The visual scale follows the radius; for example, radius 4 gives a scale of (2.5, 5, 5).
 		pcs.magnet.transform.localScale = new Vector3(0.5f,1.0f,1)*radius*1.25f;
 	}

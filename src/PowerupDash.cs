@@ -20,10 +20,9 @@ public class PowerupDash : MonoBehaviour {
             MissionController.main.RocketCollected();
             AudioController.Play2dAudio(AudioController.main.pickupDashTouch.RandomElement(), 0.1f);
 
-			// Scales the source volume on every pickup, so each reuse of this object compounds the
-			// reduction.
-			audio.volume *= GameController.main.soundVolume;
-			audio.Play();
+			// Played at a point, as this object is deactivated just below.
+			audio.volume = GameController.main.soundVolume;
+			AudioSource.PlayClipAtPoint(audio.clip, transform.position, audio.volume);
 
             gameObject.SetActive(false);
         }
