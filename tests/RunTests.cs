@@ -81,7 +81,12 @@ public class RunTests
 		Assert.Equal(1, Player._flameLvl);
 		Assert.False(Game.armour1.used);
 		Assert.Equal(1, Game.runsTotal);
+		// A ground texture that slows as the run speeds up still scrolls at the start speed.
+		ScrollingTexture ground = Game.targetPoint.GetComponentInChildren<ScrollingTexture>();
+		ground.decay = true;
+		float offset = ground.renderer.material.GetTextureOffset("_MainTex").x;
 		Engine.Frames(60);
+		Assert.True(ground.renderer.material.GetTextureOffset("_MainTex").x > offset);
 		Assert.InRange(TargetX, 14, 16);
 		Assert.InRange(Player.transform.position.x, TargetX - 1, TargetX + 1);
 		Assert.True(Play.Shows("Distance: " + (int)Player.score + "M"));
@@ -148,7 +153,10 @@ public class RunTests
 		Play.Press("StartAndStore[2]");
 		Play.Press("Results[1]");
 		Hold();
-		Engine.Frames(95 * 60);
+		// The next run's spikes and troopers come as soon as the first run's did.
+		int start = Engine.FrameCount;
+		FramesWhile(() => !Active("Spike").Concat(Active("Enemy")).Any(), 20 * 60);
+		Engine.Frames(95 * 60 - (Engine.FrameCount - start));
 		Assert.Equal(1, AreaController.main.currentBackground);
 		Assert.False(AreaController.transitioning);
 		Assert.True(PlatformControllerScript.spawnEnemies);
@@ -181,6 +189,31 @@ public class RunTests
 		Engine.Key("Space");
 		Engine.Frames(10);
 		Assert.Equal(ground, Player.transform.position.y);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void TopSlamKillsAndBanksAroundItAndEachCountsOnce()
+	{
+		int today = System.DateTime.Today.DayOfYear;
+		StartRun("int Upgrade7=5", "int MissionNum=1", "int lastDailyDay=" + today, "int MissionLastDayPlayed=" + today);
+		Engine.Key("Space", 12);
+		Engine.Frames(20);
+		GameObject trooper = ObjectPooler.main.GetEnemyInstance();
+		trooper.transform.position = Player.transform.position + new Vector3(4, -3, 0);
+		ObjectPooler.main.GetSmallDreamInstance().transform.position = Player.transform.position + new Vector3(5, -2, 0);
+		Engine.Key("Return");
+		Engine.Key("Space");
+		FramesWhile(() => !Player.GetComponent<CharacterController>().isGrounded, 30);
+		Assert.Equal(1, Player.pickupCount);
+		Assert.Equal(1, MissionController.main.currentGoal);
+		// The trooper's dreams come to the player without counting for the mission.
+		Engine.Frames(60);
+		Assert.Equal("Untagged", trooper.tag);
+		Assert.Equal(6, Player.pickupCount);
+		Assert.Equal(1, MissionController.main.currentGoal);
+		Die();
+		Assert.Equal(1, Game.totalKills);
 		Play.NoErrors();
 	}
 
@@ -327,6 +360,9 @@ public class RunTests
 	public void BossComesAfterItsTimerTakesThreeDeflectedHitsDiesAndPaysDreams(int which)
 	{
 		StartRun("int Upgrade0=5");
+		// The crates are all out, so a barricade spawn and the cargo ship go without.
+		while (ObjectPooler.main.GetCrateInstance()) { }
+		Assert.Empty(new BarricadeConeTrooperSpawn(0, -1, 10, LevelSpawns.spawnPlace.BOTH).GetSpawns(false));
 		BossController.main.nextBoss = which;
 		FramesWhile(() => BossState != BossController.BossState.Fighting, 240 * 60);
 		Assert.True(Time.time > 140);
