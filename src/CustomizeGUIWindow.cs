@@ -179,10 +179,10 @@ public class CustomizeGUIWindow : BaseGUI {
 		if (!GameController.main.ShopTutorialShown)
 			GUI.enabled = false;
 		
-		// Each tab toggle acts only on a change of tab and while no confirm dialog is open. On a
+		// Each tab toggle acts only on a change of tab and while neither dialog is open. On a
 		// change it restores the saved gear of the current model, so any preview from the previous
 		// tab is dropped.
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2-401, GameController.screenHeight/2-226, mainGS.customStyles[2].fixedWidth, mainGS.customStyles[2].fixedHeight), tab == 0, LanguageManager.Instance.GetTextValue("Tab.Dreams"), mainGS.customStyles[2]) && tab != 0 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2-401, GameController.screenHeight/2-226, mainGS.customStyles[2].fixedWidth, mainGS.customStyles[2].fixedHeight), tab == 0, LanguageManager.Instance.GetTextValue("Tab.Dreams"), mainGS.customStyles[2]) && tab != 0 && !window && !MoreWindow) {
 			tab = 0;
 			item = 0;
 			cs.UpdateFullModel(curentModel);
@@ -194,7 +194,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2-271, GameController.screenHeight/2-204, mainGS.customStyles[3].fixedWidth, mainGS.customStyles[3].fixedHeight), tab == 1, LanguageManager.Instance.GetTextValue("Tab.Head"), mainGS.customStyles[3]) && tab != 1 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2-271, GameController.screenHeight/2-204, mainGS.customStyles[3].fixedWidth, mainGS.customStyles[3].fixedHeight), tab == 1, LanguageManager.Instance.GetTextValue("Tab.Head"), mainGS.customStyles[3]) && tab != 1 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 1;
 			// Starts the tab on the item that is currently equipped, found by ID rather than by
@@ -209,7 +209,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2-155, GameController.screenHeight/2-204, mainGS.customStyles[4].fixedWidth, mainGS.customStyles[4].fixedHeight), tab == 2, LanguageManager.Instance.GetTextValue("Tab.Arms"), mainGS.customStyles[4]) && tab != 2 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2-155, GameController.screenHeight/2-204, mainGS.customStyles[4].fixedWidth, mainGS.customStyles[4].fixedHeight), tab == 2, LanguageManager.Instance.GetTextValue("Tab.Arms"), mainGS.customStyles[4]) && tab != 2 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 2;
 			item = ArrayExtensions.FindIDIndex(CustomizeController.main.armings, GameController.main.armingPicked);
@@ -222,7 +222,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2-38, GameController.screenHeight/2-204, mainGS.customStyles[5].fixedWidth, mainGS.customStyles[5].fixedHeight), tab == 3, LanguageManager.Instance.GetTextValue("Tab.Legs"), mainGS.customStyles[5]) && tab != 3 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2-38, GameController.screenHeight/2-204, mainGS.customStyles[5].fixedWidth, mainGS.customStyles[5].fixedHeight), tab == 3, LanguageManager.Instance.GetTextValue("Tab.Legs"), mainGS.customStyles[5]) && tab != 3 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 3;
 			item = ArrayExtensions.FindIDIndex(CustomizeController.main.leggings, GameController.main.leggingPicked);
@@ -235,7 +235,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2+79, GameController.screenHeight/2-204, mainGS.customStyles[6].fixedWidth, mainGS.customStyles[6].fixedHeight), tab == 4, LanguageManager.Instance.GetTextValue("Tab.Weap"), mainGS.customStyles[6]) && tab != 4 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2+79, GameController.screenHeight/2-204, mainGS.customStyles[6].fixedWidth, mainGS.customStyles[6].fixedHeight), tab == 4, LanguageManager.Instance.GetTextValue("Tab.Weap"), mainGS.customStyles[6]) && tab != 4 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 4;
 			item = ArrayExtensions.FindIDIndex(CustomizeController.main.swords, GameController.main.swordPicked);
@@ -248,7 +248,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2+196, GameController.screenHeight/2-225, mainGS.customStyles[7].fixedWidth, mainGS.customStyles[7].fixedHeight), tab == 5, LanguageManager.Instance.GetTextValue("Tab.Skin"), mainGS.customStyles[7]) && tab != 5 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2+196, GameController.screenHeight/2-225, mainGS.customStyles[7].fixedWidth, mainGS.customStyles[7].fixedHeight), tab == 5, LanguageManager.Instance.GetTextValue("Tab.Skin"), mainGS.customStyles[7]) && tab != 5 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 5;
 			item = ArrayExtensions.FindIDIndex(CustomizeController.main.skins[GameController.main.modelPicked].skins, GameController.main.skinPicked);
@@ -261,7 +261,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2+311, GameController.screenHeight/2-226, mainGS.customStyles[8].fixedWidth, mainGS.customStyles[8].fixedHeight), tab == 6, LanguageManager.Instance.GetTextValue("Tab.Model"), mainGS.customStyles[8]) && tab != 6 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2+311, GameController.screenHeight/2-226, mainGS.customStyles[8].fixedWidth, mainGS.customStyles[8].fixedHeight), tab == 6, LanguageManager.Instance.GetTextValue("Tab.Model"), mainGS.customStyles[8]) && tab != 6 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			
 			// Saves before the model tab is opened.

@@ -189,7 +189,8 @@ public class MenuTests
 		Play.NoErrors();
 	}
 
-	// J6: too little currency offers the bank, on the page of the missing currency.
+	// J6: too little currency offers the bank, on the page of the missing currency; the tabs wait
+	// while the offer is open.
 	[Fact]
 	public void TooFewGemsOpenTheBankOnItsGemPage()
 	{
@@ -198,6 +199,7 @@ public class MenuTests
 		Play.Press("Hero");
 		Play.Press("SharedButtons[2]");
 		Play.Press("Buy");
+		Play.Press(Text("Tab.Dreams"));
 		Assert.True(Play.Shows(Text("Word.BuyMoreGems")));
 		Play.Press("Window[2]");
 		Assert.True(Play.Shows(Text("Bank.Gems1")) && !Play.Shows(Text("Bank.Coins1")));
