@@ -275,10 +275,11 @@ public class CustomizeController : MonoBehaviour {
             // playerControl must point at the new player before the slots are filled, because the
             // placement properties read from it.
             GameController.main.playerControl = newPlayer.GetComponent<PlayerControl>();
-            PreviewHat(0);
-            PreviewArming(1000);
-            PreviewLegging(2000);
-            PreviewSword(3000);
+            currentModel = selected;
+            PreviewHat(0, true);
+            PreviewArming(1000, true);
+            PreviewLegging(2000, true);
+            PreviewSword(3000, true);
             PreviewSkin(5000);
             return newPlayer;
         } else {
@@ -293,14 +294,16 @@ public class CustomizeController : MonoBehaviour {
             newPlayer = (GameObject)Instantiate(models[selected].prefabs[0], GameController.main.player.transform.position, GameController.main.player.transform.rotation);
             Destroy(GameController.main.player);
             GameController.main.playerControl = newPlayer.GetComponent<PlayerControl>();
-            // The saved picks are reapplied to the new body. modelPicked is only updated
-            // afterwards, so multi-prefab items use the model index that was picked before.
-            ChangeHat(GameController.main.hatPicked);
-            ChangeArming(GameController.main.armingPicked);
-            ChangeLegging(GameController.main.leggingPicked);
-            ChangeSword(GameController.main.swordPicked);
-            ChangeSkin(GameController.main.skinPicked);
             GameController.main.modelPicked = selected;
+            currentModel = selected;
+            // The saved picks are reapplied to the new body, forced since the slot ids may equal
+            // them already. modelPicked is updated first, so multi-prefab items and the skin use
+            // the new model's index.
+            ChangeHat(GameController.main.hatPicked, true);
+            ChangeArming(GameController.main.armingPicked, true);
+            ChangeLegging(GameController.main.leggingPicked, true);
+            ChangeSword(GameController.main.swordPicked, true);
+            ChangeSkin(GameController.main.skinPicked);
 			
 			
             return newPlayer;

@@ -189,6 +189,24 @@ public class MenuTests
 		Play.NoErrors();
 	}
 
+	// J6: the run's player swapped to the other model wears the saved picks, that model's skin, and
+	// can be swapped back.
+	[Fact]
+	public void ModelSwappedInTheRunWearsTheSavedPicksAndSwapsBack()
+	{
+		Play.Start("int 3=1", "int PickedHat=3");
+		Play.Press("StartAndStore[2]");
+		Play.Press("Results[1]");
+		CustomizeController customize = CustomizeController.main;
+		Assert.NotNull(customize.ChangeModel(1));
+		Assert.True(customize.hatCurrent.transform.parent == customize.hatPlacement.transform && GameController.main.playerControl.swordScript != null);
+		Assert.Equal(customize.skins[1].skins[0].skinBody, customize.playerMainSkin[1].mainTexture);
+		Assert.NotNull(customize.ChangeModel(0));
+		Assert.Equal(0, GameController.main.modelPicked);
+		Engine.Frames(2);
+		Play.NoErrors();
+	}
+
 	// J6: too little currency offers the bank, on the page of the missing currency; the tabs wait
 	// while the offer is open.
 	[Fact]
