@@ -555,8 +555,8 @@ public class MissionController : MonoBehaviour
 	
 	/// <summary>
 	/// Kills count toward index 0, and toward index 13 only when method is "MeteorSlam"; both
-	/// complete at the target. For indices 7 and 14, a kill only raises currentGoal above zero,
-	/// which blocks the completion check in Distance until newRun clears it.
+	/// complete at the target. For index 7, a kill only raises currentGoal above zero, which blocks
+	/// the completion check in Distance until newRun clears it.
 	/// </summary>
 	public void EnemyKilled(string type = "none", string method = "none")
 	{
@@ -584,16 +584,12 @@ public class MissionController : MonoBehaviour
 				CompleteCurrentMission();
 			}
 		}
-		
-		if (currentMissionNum == 14 && !missionComplete)
-		{
-			currentGoal += 1;
-		}
 	}
 	
 	/// <summary>
 	/// Index 1 counts only small coins, index 2 only large ones, and index 17 counts any coin
-	/// collected while the player's magnet is active.
+	/// collected while the player's magnet is active. For index 14, any coin only raises
+	/// currentGoal above zero, which blocks the completion check in Distance until newRun clears it.
 	/// </summary>
 	public void CoinCollected(bool large)
 	{
@@ -630,6 +626,10 @@ public class MissionController : MonoBehaviour
 			}
 		}
 		
+		if (currentMissionNum == 14 && !missionComplete)
+		{
+			currentGoal += 1;
+		}
 	}
 	
 	public void ArmorCollected()
@@ -720,7 +720,7 @@ public class MissionController : MonoBehaviour
 			}
 		}
 		
-		// The same no-kill check as index 7, but against this mission's baseTarget of 500.
+		// The same check as index 7, but with no coin collected and against a baseTarget of 500.
 		if (currentMissionNum == 14 && !missionComplete && currentGoal < 1.0f && d > currentMission.baseTarget)
 		{
 			CompleteCurrentMission();

@@ -311,7 +311,7 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void KillsShowAsPercentDoneAndAKillSpoilsARunWithoutKills()
+	public void KillsShowAsPercentDoneAndADreamSpoilsARunWithoutDreams()
 	{
 		Play.Start(LastPlayed(0, "int MissionNum=0"));
 		MissionController.main.EnemyKilled();
@@ -321,10 +321,11 @@ public class RewardTests
 		Assert.True(Play.Shows("30%"));
 
 		Play.Start(LastPlayed(0, "int MissionNum=14"));
-		MissionController.main.EnemyKilled();
+		MissionController.main.CoinCollected(false);
 		MissionController.main.Distance(600);
 		Assert.False(MissionController.main.missionComplete);
 		MissionController.main.newRun();
+		MissionController.main.EnemyKilled();
 		MissionController.main.Distance(600);
 		Assert.True(MissionController.main.missionComplete);
 		Play.NoErrors();
