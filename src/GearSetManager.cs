@@ -27,24 +27,29 @@ public class GearSetManager : MonoBehaviour {
             Destroy(gameObject);
         }
 
-        // First pass only creates the sets so the fill passes below can index
-        // ModelSets[model][set] without a missing-key exception.
-        foreach(var hat in CustomizeController.main.hats) {
-            if(hat.set > -1) {
+        // First pass only creates the sets, from every item list, so the fill passes below can
+        // index ModelSets[model][set] without a missing-key exception.
+        List<CustomizeController.CustomizeObject> items = new List<CustomizeController.CustomizeObject>(CustomizeController.main.hats);
+        items.AddRange(CustomizeController.main.armings);
+        items.AddRange(CustomizeController.main.leggings);
+        items.AddRange(CustomizeController.main.swords);
+        foreach (var skinSet in CustomizeController.main.skins) items.AddRange(skinSet.skins);
+        foreach(var item in items) {
+            if(item.set > -1) {
                 // Model -1 means the item belongs to both models, so its set is created in both
                 // dictionaries.
-                if(hat.model == -1) {
+                if(item.model == -1) {
                     // add the set in to both arrays
-                    if(!ModelSets[0].ContainsKey(hat.set)) {
-                        ModelSets[0].Add(hat.set, new GearSet());
+                    if(!ModelSets[0].ContainsKey(item.set)) {
+                        ModelSets[0].Add(item.set, new GearSet());
                     }
-                    if (!ModelSets[1].ContainsKey(hat.set)) {
-                        ModelSets[1].Add(hat.set, new GearSet());
+                    if (!ModelSets[1].ContainsKey(item.set)) {
+                        ModelSets[1].Add(item.set, new GearSet());
                     }
                 }
                 else {
-                    if (!ModelSets[hat.model].ContainsKey(hat.set)) {
-                        ModelSets[hat.model].Add(hat.set, new GearSet());
+                    if (!ModelSets[item.model].ContainsKey(item.set)) {
+                        ModelSets[item.model].Add(item.set, new GearSet());
                     }
                 }
             }
