@@ -77,10 +77,10 @@ public class InGameGUIWindow : BaseGUI
 		GUI.Label(new Rect(90, 40, 300, 100), 
 		          SmartLocalization.LanguageManager.Instance.GetTextValue("Word.Best")+": "+GameController.main.highestScore+"M", mainGS.label);
 		        
-		// Returning the pause screen leaves before EndGroup, so BeginGroup is unbalanced on that
-		// frame.
+		// The group is closed before the pause screen is returned, so BeginGroup stays balanced.
 		if (GUI.Button(new Rect(369, 0, mainGS.customStyles[2].fixedWidth, mainGS.customStyles[2].fixedHeight), string.Empty, mainGS.customStyles[2]))
 		{
+			GUI.EndGroup();
 			return new PauseGUIWindow();
 		}
 		GUI.EndGroup();
