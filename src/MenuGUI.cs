@@ -235,13 +235,13 @@ public class MenuGUI : MonoBehaviour {
 		Debug.Log (www.text);
 		XmlDocument myDoc = new XmlDocument ();
 		myDoc.XmlResolver = null;
-		myDoc.LoadXml (www.text);
-		string timeSpanText = myDoc.FirstChild.Attributes [0].Value;
-		Debug.Log (timeSpanText);
 		// -99 means the day could not be found; CheckDaily then changes nothing.
 		int doy = -99;
 		DateTime dt = new DateTime (1970, 1, 1);
 		if(www.error == null && www.isDone) {
+			myDoc.LoadXml (www.text);
+			string timeSpanText = myDoc.FirstChild.Attributes [0].Value;
+			Debug.Log (timeSpanText);
 			dt = new DateTime (long.Parse (myDoc.FirstChild.Attributes [0].Value));
 			DateTime dtDateTime = new DateTime (1970, 1, 1, 0, 0, 0, 0);
 			dt = dt.AddTicks (dtDateTime.Ticks);
