@@ -80,8 +80,8 @@ public class CreditsGUIWindow : BaseGUI
 			if (Input.GetMouseButtonUp(0)) 
 			{
 				mouseDown = false;
-				// Release speed comes from the mouse movement across the last two frames.
-				acceleration = Input.mousePosition.y - lastMouseYPos[1];
+				// Release speed comes from the mouse movement over the last frame.
+				acceleration = Input.mousePosition.y - lastMouseYPos[0];
 			}
 		}
 

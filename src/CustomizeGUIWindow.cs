@@ -35,8 +35,8 @@ public class CustomizeGUIWindow : BaseGUI {
 	private float acceleration, storeStartTime;
 	private Vector2 subWindowV2 = Vector2.zero;
 	/// <summary>
-	/// Last two mouse X samples: [0] is this frame, [1] the previous one. They give the release
-	/// speed for the fling.
+	/// Last two mouse X samples: [0] is this frame, [1] the previous one. [0], read before the next
+	/// frame shifts them, gives the release speed for the fling.
 	/// </summary>
 	private float[] lastMouseXPos = new float[2];
 	private int dreamsPurchased, dreamsSpent;
@@ -159,11 +159,11 @@ public class CustomizeGUIWindow : BaseGUI {
 				mouseDown = false;
 				// The release velocity is the pointer's movement over the last frame. DoUpdate
 				// then keeps adding it to the scroll position while it decays.
-				acceleration = Input.mousePosition.x - lastMouseXPos[1];
+				acceleration = Input.mousePosition.x - lastMouseXPos[0];
 			}
 		}
 		
-		// Shifted after the drag logic, so at release time [1] still holds the previous frame's X.
+		// Shifted after the drag logic, so at release time [0] still holds the previous frame's X.
 		lastMouseXPos[1] = lastMouseXPos[0];
 		lastMouseXPos[0] = Input.mousePosition.x;
 	}
