@@ -71,10 +71,9 @@ public class CustomizeGUIWindow : BaseGUI {
 		// real pixels. For example, a scale of 1.5 turns the 725x295 area into 1087.5x442.5.
 		scrollAreaMouse.width *= GUI.matrix.m00;
 		scrollAreaMouse.height *= GUI.matrix.m00;
-		// The y offset is 175, not the 135 used by bankRect. The hit area therefore sits 40
-		// virtual units higher than the drawn bank.
+		// The offsets are bankRect's, so the hit area covers the drawn bank.
 		scrollAreaMouse.x = Screen.width/2f - 320 * GUI.matrix.m00;
-		scrollAreaMouse.y = Screen.height/2f - 175 * GUI.matrix.m00;
+		scrollAreaMouse.y = Screen.height/2f - 135 * GUI.matrix.m00;
 		
 		cs = (MonoBehaviour.Instantiate(Resources.Load("CustomizeCamera")) as GameObject).GetComponent<CustomizeScene>();
 		// tab is always 0 here, so the player model is hidden on open; the bank tab shows no
@@ -100,7 +99,8 @@ public class CustomizeGUIWindow : BaseGUI {
 			cameraRect.width *= widthPercentage;
 			cameraRect.height *= widthPercentage;
 			cameraRect.x = Screen.width/2f+27*widthPercentage;
-			// offset shifts the preview down together with the rest of the window.
+			// offset moves the preview up together with the rest of the window, which MenuGUI draws
+			// offset units higher; viewport y counts up from the bottom.
 			cameraRect.y = Screen.height/2f-(139-offset)*widthPercentage;
 		} else {
 			cameraRect.width *= heightPercentage;
