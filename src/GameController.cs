@@ -324,6 +324,7 @@ public class GameController : MonoBehaviour {
 	public void SaveGame() {
 		PlayerPrefs.SetInt("HighestScore", highestScore);
 		PlayerPrefs.SetInt("TotalDreams", totalDreams);
+		PlayerPrefs.SetInt("LifetimeDreams", lifetimeDreams);
 		PlayerPrefs.SetInt("TotalGems", totalGems);
 		PlayerPrefs.SetInt("TotalKills", totalKills);
 		PlayerPrefs.SetInt("TotalBossKills", totalBossKills);
@@ -425,8 +426,9 @@ public class GameController : MonoBehaviour {
 
 		highestScore = PlayerPrefs.GetInt("HighestScore", 0);
 		// This goes through the totalDreams setter, so on a fresh load from 0 the saved balance is
-		// also added to lifetimeDreams.
+		// also added to lifetimeDreams; a saved lifetime total then takes its place.
 		totalDreams = PlayerPrefs.GetInt("TotalDreams", 0);
+		lifetimeDreams = PlayerPrefs.GetInt("LifetimeDreams", lifetimeDreams);
 		totalGems = PlayerPrefs.GetInt("TotalGems", 0);
 		totalKills = PlayerPrefs.GetInt("TotalKills", 0);
 		totalBossKills = PlayerPrefs.GetInt("TotalBossKills", 0);
