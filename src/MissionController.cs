@@ -13,7 +13,7 @@ using System;
 public class MissionController : MonoBehaviour 
 {
 	/// <summary>
-	/// Starts at -1, which matches no index, so the very first random pick can be any mission.
+	/// The mission current before the last pick; -1 until a pick or a load sets it.
 	/// </summary>
 	public int previousMissionNum  = -1;
 	/// <summary>
@@ -223,8 +223,10 @@ public class MissionController : MonoBehaviour
 	
 	public void setupNewMission()
 	{
-		// Rerolls until the index differs from previousMissionNum; with a single entry in
-		// missionList and previousMissionNum 0, the loop would never end.
+		// previousMissionNum takes the mission that is current before this pick, and the pick
+		// rerolls until it differs from it; with a single entry in missionList, the loop would
+		// never end.
+		previousMissionNum = currentMissionNum;
 		bool missionFound = false;
 		int missionNumber = 0;
 		
@@ -244,9 +246,6 @@ public class MissionController : MonoBehaviour
 
 		missionComplete = false;
 		
-		// previousMissionNum takes the mission that was current before this pick, and the next
-		// call avoids that index.
-		previousMissionNum = currentMissionNum;
 		currentMissionNum = missionNumber;
 		currentMission = missionList[missionNumber];
 		
