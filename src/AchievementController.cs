@@ -183,8 +183,8 @@ public class AchievementController : MonoBehaviour {
             }
         }
         // Scrolling is limited so the last row can reach the top and the first row cannot move
-        // below it. With 30 rows of 210 units, yOffset stays between -6090 and 0.
-        yOffset = Mathf.Clamp(yOffset, -(achievements.Count - 1) * ySpacing, 0);
+        // below it. With 30 rows of 210 units, yOffset stays between -6090 and 0; with none, at 0.
+        yOffset = Mathf.Clamp(yOffset, achievements.Count > 0 ? -(achievements.Count - 1) * ySpacing : 0, 0);
         GUI.BeginGroup(rect);
         for (int i = 0; i < achievements.Count; i++)
         {
@@ -229,9 +229,8 @@ public class AchievementController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns an unfinished achievement and sets its style to that achievement's icon. The ratios
-    /// are computed with integer division, which gives 0 for any count below target, so entries are
-    /// only told apart as finished or not. A target of 0 would throw a divide-by-zero here.
+    /// Returns the unfinished achievement closest to its target and sets its style to that
+    /// achievement's icon; the first of equals wins. A target of 0 would throw a divide-by-zero here.
     /// </summary>
     public AchievementClass getNextAcheivement()
     {
@@ -245,7 +244,7 @@ public class AchievementController : MonoBehaviour {
                     result = achievementList[i];
                     result.style = mainGS.customStyles[i + 5];
                 }
-                else if (achievementList[i].count / achievementList[i].target > result.count / result.target)
+                else if ((float)achievementList[i].count / achievementList[i].target > (float)result.count / result.target)
                 {
                     result = achievementList[i];
                     result.style = mainGS.customStyles[i + 5];
