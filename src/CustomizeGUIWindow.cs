@@ -35,8 +35,8 @@ public class CustomizeGUIWindow : BaseGUI {
 	private float acceleration, storeStartTime;
 	private Vector2 subWindowV2 = Vector2.zero;
 	/// <summary>
-	/// Last two mouse X samples: [0] is this frame, [1] the previous one. They give the release
-	/// speed for the fling.
+	/// Last two mouse X samples: [0] is this frame, [1] the previous one. [0], read before the next
+	/// frame shifts them, gives the release speed for the fling.
 	/// </summary>
 	private float[] lastMouseXPos = new float[2];
 	private int dreamsPurchased, dreamsSpent;
@@ -71,10 +71,9 @@ public class CustomizeGUIWindow : BaseGUI {
 		// real pixels. For example, a scale of 1.5 turns the 725x295 area into 1087.5x442.5.
 		scrollAreaMouse.width *= GUI.matrix.m00;
 		scrollAreaMouse.height *= GUI.matrix.m00;
-		// The y offset is 175, not the 135 used by bankRect. The hit area therefore sits 40
-		// virtual units higher than the drawn bank.
+		// The offsets are bankRect's, so the hit area covers the drawn bank.
 		scrollAreaMouse.x = Screen.width/2f - 320 * GUI.matrix.m00;
-		scrollAreaMouse.y = Screen.height/2f - 175 * GUI.matrix.m00;
+		scrollAreaMouse.y = Screen.height/2f - 135 * GUI.matrix.m00;
 		
 		cs = (MonoBehaviour.Instantiate(Resources.Load("CustomizeCamera")) as GameObject).GetComponent<CustomizeScene>();
 		// tab is always 0 here, so the player model is hidden on open; the bank tab shows no
@@ -100,7 +99,8 @@ public class CustomizeGUIWindow : BaseGUI {
 			cameraRect.width *= widthPercentage;
 			cameraRect.height *= widthPercentage;
 			cameraRect.x = Screen.width/2f+27*widthPercentage;
-			// offset shifts the preview down together with the rest of the window.
+			// offset moves the preview up together with the rest of the window, which MenuGUI draws
+			// offset units higher; viewport y counts up from the bottom.
 			cameraRect.y = Screen.height/2f-(139-offset)*widthPercentage;
 		} else {
 			cameraRect.width *= heightPercentage;
@@ -159,11 +159,11 @@ public class CustomizeGUIWindow : BaseGUI {
 				mouseDown = false;
 				// The release velocity is the pointer's movement over the last frame. DoUpdate
 				// then keeps adding it to the scroll position while it decays.
-				acceleration = Input.mousePosition.x - lastMouseXPos[1];
+				acceleration = Input.mousePosition.x - lastMouseXPos[0];
 			}
 		}
 		
-		// Shifted after the drag logic, so at release time [1] still holds the previous frame's X.
+		// Shifted after the drag logic, so at release time [0] still holds the previous frame's X.
 		lastMouseXPos[1] = lastMouseXPos[0];
 		lastMouseXPos[0] = Input.mousePosition.x;
 	}
@@ -179,10 +179,10 @@ public class CustomizeGUIWindow : BaseGUI {
 		if (!GameController.main.ShopTutorialShown)
 			GUI.enabled = false;
 		
-		// Each tab toggle acts only on a change of tab and while no confirm dialog is open. On a
+		// Each tab toggle acts only on a change of tab and while neither dialog is open. On a
 		// change it restores the saved gear of the current model, so any preview from the previous
 		// tab is dropped.
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2-401, GameController.screenHeight/2-226, mainGS.customStyles[2].fixedWidth, mainGS.customStyles[2].fixedHeight), tab == 0, LanguageManager.Instance.GetTextValue("Tab.Dreams"), mainGS.customStyles[2]) && tab != 0 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2-401, GameController.screenHeight/2-226, mainGS.customStyles[2].fixedWidth, mainGS.customStyles[2].fixedHeight), tab == 0, LanguageManager.Instance.GetTextValue("Tab.Dreams"), mainGS.customStyles[2]) && tab != 0 && !window && !MoreWindow) {
 			tab = 0;
 			item = 0;
 			cs.UpdateFullModel(curentModel);
@@ -194,7 +194,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2-271, GameController.screenHeight/2-204, mainGS.customStyles[3].fixedWidth, mainGS.customStyles[3].fixedHeight), tab == 1, LanguageManager.Instance.GetTextValue("Tab.Head"), mainGS.customStyles[3]) && tab != 1 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2-271, GameController.screenHeight/2-204, mainGS.customStyles[3].fixedWidth, mainGS.customStyles[3].fixedHeight), tab == 1, LanguageManager.Instance.GetTextValue("Tab.Head"), mainGS.customStyles[3]) && tab != 1 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 1;
 			// Starts the tab on the item that is currently equipped, found by ID rather than by
@@ -209,7 +209,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2-155, GameController.screenHeight/2-204, mainGS.customStyles[4].fixedWidth, mainGS.customStyles[4].fixedHeight), tab == 2, LanguageManager.Instance.GetTextValue("Tab.Arms"), mainGS.customStyles[4]) && tab != 2 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2-155, GameController.screenHeight/2-204, mainGS.customStyles[4].fixedWidth, mainGS.customStyles[4].fixedHeight), tab == 2, LanguageManager.Instance.GetTextValue("Tab.Arms"), mainGS.customStyles[4]) && tab != 2 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 2;
 			item = ArrayExtensions.FindIDIndex(CustomizeController.main.armings, GameController.main.armingPicked);
@@ -222,7 +222,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2-38, GameController.screenHeight/2-204, mainGS.customStyles[5].fixedWidth, mainGS.customStyles[5].fixedHeight), tab == 3, LanguageManager.Instance.GetTextValue("Tab.Legs"), mainGS.customStyles[5]) && tab != 3 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2-38, GameController.screenHeight/2-204, mainGS.customStyles[5].fixedWidth, mainGS.customStyles[5].fixedHeight), tab == 3, LanguageManager.Instance.GetTextValue("Tab.Legs"), mainGS.customStyles[5]) && tab != 3 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 3;
 			item = ArrayExtensions.FindIDIndex(CustomizeController.main.leggings, GameController.main.leggingPicked);
@@ -235,7 +235,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2+79, GameController.screenHeight/2-204, mainGS.customStyles[6].fixedWidth, mainGS.customStyles[6].fixedHeight), tab == 4, LanguageManager.Instance.GetTextValue("Tab.Weap"), mainGS.customStyles[6]) && tab != 4 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2+79, GameController.screenHeight/2-204, mainGS.customStyles[6].fixedWidth, mainGS.customStyles[6].fixedHeight), tab == 4, LanguageManager.Instance.GetTextValue("Tab.Weap"), mainGS.customStyles[6]) && tab != 4 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 4;
 			item = ArrayExtensions.FindIDIndex(CustomizeController.main.swords, GameController.main.swordPicked);
@@ -248,7 +248,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2+196, GameController.screenHeight/2-225, mainGS.customStyles[7].fixedWidth, mainGS.customStyles[7].fixedHeight), tab == 5, LanguageManager.Instance.GetTextValue("Tab.Skin"), mainGS.customStyles[7]) && tab != 5 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2+196, GameController.screenHeight/2-225, mainGS.customStyles[7].fixedWidth, mainGS.customStyles[7].fixedHeight), tab == 5, LanguageManager.Instance.GetTextValue("Tab.Skin"), mainGS.customStyles[7]) && tab != 5 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			tab = 5;
 			item = ArrayExtensions.FindIDIndex(CustomizeController.main.skins[GameController.main.modelPicked].skins, GameController.main.skinPicked);
@@ -261,7 +261,7 @@ public class CustomizeGUIWindow : BaseGUI {
 			CustomizeController.main.ChangeSkin(GameController.main.modelItemSelection[GameController.main.modelPicked][4]);			AudioController.Play2dAudio(AudioController.main.menuSide[0], 0.2f);
 		}
 		
-		if (GUI.Toggle(new Rect(GameController.screenWidth/2+311, GameController.screenHeight/2-226, mainGS.customStyles[8].fixedWidth, mainGS.customStyles[8].fixedHeight), tab == 6, LanguageManager.Instance.GetTextValue("Tab.Model"), mainGS.customStyles[8]) && tab != 6 && !window) {
+		if (GUI.Toggle(new Rect(GameController.screenWidth/2+311, GameController.screenHeight/2-226, mainGS.customStyles[8].fixedWidth, mainGS.customStyles[8].fixedHeight), tab == 6, LanguageManager.Instance.GetTextValue("Tab.Model"), mainGS.customStyles[8]) && tab != 6 && !window && !MoreWindow) {
 			if (tab == 0) cs.models[cs.playerModel].SetActive(true);
 			
 			// Saves before the model tab is opened.
@@ -337,7 +337,7 @@ public class CustomizeGUIWindow : BaseGUI {
 					// Set pieces are positional: 0 hat, 1 arm, 2 leg, 3 skin, 4 sword. A piece is
 					// drawn bold and orange when it is currently worn in that slot. i advances
 					// even for null entries so that rows stay aligned.
-					foreach (GearPiece set_piece in GearSetManager.Instance.ModelSets[CCItem().model][set].SetItems) {
+					foreach (GearPiece set_piece in GearSetManager.Instance.ModelSets[GameController.main.modelPicked][set].SetItems) {
 						if (set_piece != null) {
 							if ((set_piece.ItemID == CustomizeController.main.currentHat && i == 0) ||
 							    (set_piece.ItemID == CustomizeController.main.currentArm && i == 1) ||

@@ -13,7 +13,7 @@ using System;
 public class MissionController : MonoBehaviour 
 {
 	/// <summary>
-	/// Starts at -1, which matches no index, so the very first random pick can be any mission.
+	/// The mission current before the last pick; -1 until a pick or a load sets it.
 	/// </summary>
 	public int previousMissionNum  = -1;
 	/// <summary>
@@ -223,8 +223,10 @@ public class MissionController : MonoBehaviour
 	
 	public void setupNewMission()
 	{
-		// Rerolls until the index differs from previousMissionNum; with a single entry in
-		// missionList and previousMissionNum 0, the loop would never end.
+		// previousMissionNum takes the mission that is current before this pick, and the pick
+		// rerolls until it differs from it; with a single entry in missionList, the loop would
+		// never end.
+		previousMissionNum = currentMissionNum;
 		bool missionFound = false;
 		int missionNumber = 0;
 		
@@ -244,9 +246,6 @@ public class MissionController : MonoBehaviour
 
 		missionComplete = false;
 		
-		// previousMissionNum takes the mission that was current before this pick, and the next
-		// call avoids that index.
-		previousMissionNum = currentMissionNum;
 		currentMissionNum = missionNumber;
 		currentMission = missionList[missionNumber];
 		
@@ -555,8 +554,8 @@ public class MissionController : MonoBehaviour
 	
 	/// <summary>
 	/// Kills count toward index 0, and toward index 13 only when method is "MeteorSlam"; both
-	/// complete at the target. For indices 7 and 14, a kill only raises currentGoal above zero,
-	/// which blocks the completion check in Distance until newRun clears it.
+	/// complete at the target. For index 7, a kill only raises currentGoal above zero, which blocks
+	/// the completion check in Distance until newRun clears it.
 	/// </summary>
 	public void EnemyKilled(string type = "none", string method = "none")
 	{
@@ -584,16 +583,12 @@ public class MissionController : MonoBehaviour
 				CompleteCurrentMission();
 			}
 		}
-		
-		if (currentMissionNum == 14 && !missionComplete)
-		{
-			currentGoal += 1;
-		}
 	}
 	
 	/// <summary>
 	/// Index 1 counts only small coins, index 2 only large ones, and index 17 counts any coin
-	/// collected while the player's magnet is active.
+	/// collected while the player's magnet is active. For index 14, any coin only raises
+	/// currentGoal above zero, which blocks the completion check in Distance until newRun clears it.
 	/// </summary>
 	public void CoinCollected(bool large)
 	{
@@ -630,6 +625,10 @@ public class MissionController : MonoBehaviour
 			}
 		}
 		
+		if (currentMissionNum == 14 && !missionComplete)
+		{
+			currentGoal += 1;
+		}
 	}
 	
 	public void ArmorCollected()
@@ -720,7 +719,7 @@ public class MissionController : MonoBehaviour
 			}
 		}
 		
-		// The same no-kill check as index 7, but against this mission's baseTarget of 500.
+		// The same check as index 7, but with no coin collected and against a baseTarget of 500.
 		if (currentMissionNum == 14 && !missionComplete && currentGoal < 1.0f && d > currentMission.baseTarget)
 		{
 			CompleteCurrentMission();

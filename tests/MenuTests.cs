@@ -189,7 +189,26 @@ public class MenuTests
 		Play.NoErrors();
 	}
 
-	// J6: too little currency offers the bank, on the page of the missing currency.
+	// J6: the run's player swapped to the other model wears the saved picks, that model's skin, and
+	// can be swapped back.
+	[Fact]
+	public void ModelSwappedInTheRunWearsTheSavedPicksAndSwapsBack()
+	{
+		Play.Start("int 3=1", "int PickedHat=3");
+		Play.Press("StartAndStore[2]");
+		Play.Press("Results[1]");
+		CustomizeController customize = CustomizeController.main;
+		Assert.NotNull(customize.ChangeModel(1));
+		Assert.True(customize.hatCurrent.transform.parent == customize.hatPlacement.transform && GameController.main.playerControl.swordScript != null);
+		Assert.Equal(customize.skins[1].skins[0].skinBody, customize.playerMainSkin[1].mainTexture);
+		Assert.NotNull(customize.ChangeModel(0));
+		Assert.Equal(0, GameController.main.modelPicked);
+		Engine.Frames(2);
+		Play.NoErrors();
+	}
+
+	// J6: too little currency offers the bank, on the page of the missing currency; the tabs wait
+	// while the offer is open.
 	[Fact]
 	public void TooFewGemsOpenTheBankOnItsGemPage()
 	{
@@ -198,6 +217,7 @@ public class MenuTests
 		Play.Press("Hero");
 		Play.Press("SharedButtons[2]");
 		Play.Press("Buy");
+		Play.Press(Text("Tab.Dreams"));
 		Assert.True(Play.Shows(Text("Word.BuyMoreGems")));
 		Play.Press("Window[2]");
 		Assert.True(Play.Shows(Text("Bank.Gems1")) && !Play.Shows(Text("Bank.Coins1")));
