@@ -337,7 +337,7 @@ public class CustomizeGUIWindow : BaseGUI {
 					// Set pieces are positional: 0 hat, 1 arm, 2 leg, 3 skin, 4 sword. A piece is
 					// drawn bold and orange when it is currently worn in that slot. i advances
 					// even for null entries so that rows stay aligned.
-					foreach (GearPiece set_piece in GearSetManager.Instance.ModelSets[GameController.main.modelPicked][set].SetItems) {
+					foreach (GearPiece set_piece in GearSetManager.Instance.ModelSets[CCItem().model][set].SetItems) {
 						if (set_piece != null) {
 							if ((set_piece.ItemID == CustomizeController.main.currentHat && i == 0) ||
 							    (set_piece.ItemID == CustomizeController.main.currentArm && i == 1) ||
