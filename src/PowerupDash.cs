@@ -21,8 +21,7 @@ public class PowerupDash : MonoBehaviour {
             AudioController.Play2dAudio(AudioController.main.pickupDashTouch.RandomElement(), 0.1f);
 
 			// Played at a point, as this object is deactivated just below.
-			audio.volume = GameController.main.soundVolume;
-			AudioSource.PlayClipAtPoint(audio.clip, transform.position, audio.volume);
+			AudioController.Play3dAudio(audio.clip, transform.position);
 
             gameObject.SetActive(false);
         }
