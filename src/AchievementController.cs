@@ -271,7 +271,7 @@ public class AchievementController : MonoBehaviour {
     /// </summary>
     public void UnlockReward(AchievementController.Rewards reward)
     {
-        bool b;
+        bool itemUnlocked;
         int i;
         switch (reward)
         {
@@ -296,93 +296,93 @@ public class AchievementController : MonoBehaviour {
                 GameController.main.rewards.Enqueue(new GameController.Reward(1, 3, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveGems")));
                 break;
             case Rewards.HAT:
-                b = false;
+                itemUnlocked = false;
                 // The loop stops at the first match, so only one item is unlocked even if the list
                 // holds duplicate IDs.
                 for (int j = 0; j < CustomizeController.main.hats.Count; j++)
                 {
                     if (CustomizeController.main.hats[j].ID == 5 && !CustomizeController.main.hats[j].unlocked)
                     {
-                        b = true;
+                        itemUnlocked = true;
                         CustomizeController.main.hats[j].unlocked = true;
                         GameController.main.rewards.Enqueue(new GameController.Reward(-1, 11, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveHat")));
                         break;
                     }
                 }
-                if (!b) {
+                if (!itemUnlocked) {
                     GameController.main.rewards.Enqueue(new GameController.Reward(1, 3, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveGems")));
                     GameController.main.totalGems += 1;
                 }
                 
                 break;
             case Rewards.ARM:
-                b = false;
+                itemUnlocked = false;
                 for (int j = 0; j < CustomizeController.main.armings.Count; j++)
                 {
                     if (CustomizeController.main.armings[j].ID == 1002 && !CustomizeController.main.armings[j].unlocked)
                     {
-                        b = true;
+                        itemUnlocked = true;
                         CustomizeController.main.armings[j].unlocked = true;
                         GameController.main.rewards.Enqueue(new GameController.Reward(-1, 12, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveArm")));
                         break;
                     }
                 }
-                if (!b)
+                if (!itemUnlocked)
                 {
                     GameController.main.rewards.Enqueue(new GameController.Reward(1, 3, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveGems")));
                     GameController.main.totalGems += 1;
                 }
                 break;
             case Rewards.LEG:
-                b = false;
+                itemUnlocked = false;
                 for (int j = 0; j < CustomizeController.main.leggings.Count; j++)
                 {
                     if (CustomizeController.main.leggings[j].ID == 2003 && !CustomizeController.main.leggings[j].unlocked)
                     {
-                        b = true;
+                        itemUnlocked = true;
                         CustomizeController.main.leggings[j].unlocked = true;
                         GameController.main.rewards.Enqueue(new GameController.Reward(-1, 13, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveLeg")));
                         break;
                     }
                 }
-                if (!b)
+                if (!itemUnlocked)
                 {
                     GameController.main.rewards.Enqueue(new GameController.Reward(1, 3, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveGems")));
                     GameController.main.totalGems += 1;
                 }
                 break;
             case Rewards.BODY:
-                b = false;
+                itemUnlocked = false;
                 // Only the first skin set is searched for the body reward.
                 for (int j = 0; j < CustomizeController.main.skins[0].skins.Count; j++)
                 {
                     if (CustomizeController.main.skins[0].skins[j].ID == 5004 && !CustomizeController.main.skins[0].skins[j].unlocked)
                     {
-                        b = true;
+                        itemUnlocked = true;
                         CustomizeController.main.skins[0].skins[j].unlocked = true;
                         GameController.main.rewards.Enqueue(new GameController.Reward(-1, 14, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveSkin")));
                         break;
                     }
                 }
-                if (!b)
+                if (!itemUnlocked)
                 {
                     GameController.main.rewards.Enqueue(new GameController.Reward(1, 3, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveGems")));
                     GameController.main.totalGems += 1;
                 }
                 break;
             case Rewards.SWORD:
-                b = false;
+                itemUnlocked = false;
                 for (i = 0; i < CustomizeController.main.swords.Count; i++)
                 {
                     if (CustomizeController.main.swords[i].ID == 3013 && !CustomizeController.main.swords[i].unlocked)
                     {
-                        b = true;
+                        itemUnlocked = true;
                         CustomizeController.main.swords[i].unlocked = true;
                         GameController.main.rewards.Enqueue(new GameController.Reward(-1, 15, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveWeapon")));
                         break;
                     }
                 }
-                if (!b)
+                if (!itemUnlocked)
                 {
                     GameController.main.rewards.Enqueue(new GameController.Reward(1, 3, SmartLocalization.LanguageManager.Instance.GetTextValue("Reward.AchieveGems")));
                     GameController.main.totalGems += 1;
@@ -420,10 +420,10 @@ public class AchievementController : MonoBehaviour {
     /// <summary>
     /// A negative index is the end-of-chain marker from the table, so nothing is activated.
     /// </summary>
-    void UnlockAchievement(int num)
+    void UnlockAchievement(int index)
     {
-        if (num < 0) return;
-        achievementList[num].active = true;
+        if (index < 0) return;
+        achievementList[index].active = true;
     }
 
     /// <summary>
@@ -432,14 +432,14 @@ public class AchievementController : MonoBehaviour {
     /// reports the platform achievement as fully unlocked. IDs of length 1 or less are not
     /// reported, and the result callback is ignored.
     /// </summary>
-    void CompleteAchievement(int num)
+    void CompleteAchievement(int index)
     {
-        MenuGUI.main.ShowAchievement(SmartLocalization.LanguageManager.Instance.GetTextValue(achievementList[num].achievementName) + "\n" + SmartLocalization.LanguageManager.Instance.GetTextValue("Word.Reward") + ": " + SmartLocalization.LanguageManager.Instance.GetTextValue(achievementList[num].rewardName), num);
+        MenuGUI.main.ShowAchievement(SmartLocalization.LanguageManager.Instance.GetTextValue(achievementList[index].achievementName) + "\n" + SmartLocalization.LanguageManager.Instance.GetTextValue("Word.Reward") + ": " + SmartLocalization.LanguageManager.Instance.GetTextValue(achievementList[index].rewardName), index);
         Debug.Log("achevivement complete");
-        achievementList[num].complete = true;
-        UnlockReward(achievementList[num].reward);
-        UnlockAchievement(achievementList[num].achievementToUnlock);
-        if(achievementList[num].achieveID.Length>1) Social.ReportProgress(achievementList[num].achieveID, 100, (bool success) =>
+        achievementList[index].complete = true;
+        UnlockReward(achievementList[index].reward);
+        UnlockAchievement(achievementList[index].achievementToUnlock);
+        if(achievementList[index].achieveID.Length>1) Social.ReportProgress(achievementList[index].achieveID, 100, (bool success) =>
         {
         });
     }
