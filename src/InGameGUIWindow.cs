@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class InGameGUIWindow : BaseGUI
 {
-	int missionSqrSize = 65;
+	int armourSetIconSize = 65;
 	
 	GUISkin buttonGS;
 	
@@ -33,8 +33,8 @@ public class InGameGUIWindow : BaseGUI
 		{
 			GUI.DrawTexture(new Rect(10 - (GUI.matrix.m03 / GUI.matrix.m00), 
 			                		mainGS.customStyles[0].fixedHeight-25, 
-				            		missionSqrSize, 
-				            		missionSqrSize), armourSetIcon);
+				            		armourSetIconSize, 
+				            		armourSetIconSize), armourSetIcon);
 		}
 		
 		GUI.Box(new Rect(-20 - (GUI.matrix.m03 / GUI.matrix.m00), 

@@ -290,15 +290,15 @@ public class ResultsGUIWindow : BaseGUI {
     }
 
     private bool CheckToReview() {
-        bool tmp = false;
+        bool reviewDue = false;
 
         // A review becomes due when at most 2 runs were skipped and the total run count has
         // reached nextReview.
         if (GameController.main.runsSkipped <= 2 && GameController.main.runsTotal >= GameController.main.nextReview) {
-            tmp = true;
+            reviewDue = true;
         }
 
-        return tmp;
+        return reviewDue;
     }
 
 }
