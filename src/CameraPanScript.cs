@@ -15,10 +15,10 @@ public class CameraPanScript : MonoBehaviour {
 	/// </summary>
 	private static GameObject cameraTarget;
 	/// <summary>
-	/// zoom is the camera's current local height; _zoom is the clamped height it eases toward.
+	/// zoom is the camera's current local height; targetZoom is the clamped height it eases toward.
 	/// </summary>
 	private float zoom;
-	private float _zoom;
+	private float targetZoom;
 	private static float targetHeight;
 	
 	public float panSpeed = 200.0f;	
@@ -37,7 +37,7 @@ public class CameraPanScript : MonoBehaviour {
 		transform.localPosition = new Vector3(0 , initialZoom , distanceFromCamera);
 		LookAtCTarget();
 		zoom = initialZoom;
-		_zoom = initialZoom;
+		targetZoom = initialZoom;
 	}
 
 	void Update () 
@@ -47,17 +47,17 @@ public class CameraPanScript : MonoBehaviour {
 	
 	private void updateCamera()
 	{		
-		float llr = GetPanX();
-		float fbr = GetPanZ();		
-		float r = GetRotate();		
-		_zoom -= GetZoom();
+		float panX = GetPanX();
+		float panZ = GetPanZ();		
+		float rotateAmount = GetRotate();		
+		targetZoom -= GetZoom();
 						
-		if((llr != 0 || fbr != 0))
+		if((panX != 0 || panZ != 0))
 		{
 			// Translate uses the pivot's own axes, so panning follows its rotation. A world axis
 			// that leaves the ±200 range is put back on its own, while the other axis keeps its step.
 			Vector3 lastPos = cameraTarget.transform.position;
-			cameraTarget.transform.Translate(new Vector3(llr,0,fbr));
+			cameraTarget.transform.Translate(new Vector3(panX,0,panZ));
 			
 			if(cameraTarget.transform.position.x < -200 || cameraTarget.transform.position.x > 200)
 			{
@@ -70,33 +70,33 @@ public class CameraPanScript : MonoBehaviour {
 			
 			CameraCheck();
 		}
-		else if ((r != 0))
+		else if ((rotateAmount != 0))
 		{
 			// Rotation only applies on frames with no pan.
-			cameraTarget.transform.RotateAround(cameraTarget.transform.position , Vector3.up , r);
+			cameraTarget.transform.RotateAround(cameraTarget.transform.position , Vector3.up , rotateAmount);
 			CameraCheck();
 		}
 		
-		if(zoom != _zoom)
+		if(zoom != targetZoom)
 		{			
-			if(_zoom > maxZoom)
+			if(targetZoom > maxZoom)
 			{
-				_zoom = maxZoom;
+				targetZoom = maxZoom;
 			}
-			else if(_zoom < minZoom)
+			else if(targetZoom < minZoom)
 			{
-				_zoom = minZoom;
+				targetZoom = minZoom;
 			}
 			
 			// Moves 10% of the remaining gap each frame; for example, going from 25 toward 15
 			// gives 24, then 23.1.
-			zoom = Mathf.Lerp(zoom , _zoom , .1f);
+			zoom = Mathf.Lerp(zoom , targetZoom , .1f);
 			
 			// Snaps once zoom rounded to hundredths equals the target, which stops this block from
 			// running again.
-			if(Mathf.Round(zoom*100) == _zoom*100)
+			if(Mathf.Round(zoom*100) == targetZoom*100)
 			{
-				zoom = _zoom;			
+				zoom = targetZoom;			
 			}
 			transform.localPosition = new Vector3(0 , zoom , distanceFromCamera);
 			
@@ -150,9 +150,9 @@ public class CameraPanScript : MonoBehaviour {
 	{
 		// Pitch is atan(height / distance), turned into degrees, so the camera tilts down toward
 		// the pivot; height 25 and distance 15 give about 59 degrees.
-		Vector3 lookPoint = new Vector3(57.29578f * Mathf.Atan(transform.localPosition.y/Mathf.Abs(transform.localPosition.z)),0,0);
+		Vector3 lookAngles = new Vector3(57.29578f * Mathf.Atan(transform.localPosition.y/Mathf.Abs(transform.localPosition.z)),0,0);
 		Quaternion newRotation = new Quaternion();
-		newRotation.eulerAngles = lookPoint;
+		newRotation.eulerAngles = lookAngles;
 		transform.localRotation = newRotation;		
 	}
 	
