@@ -25,17 +25,17 @@ public class LargeDreamSpawn : LevelSpawns {
       if (UnityEngine.Random.value < 0.2f) {
         // Random.Range(2, 4) yields 2 or 3, so y is 2.1 or 3.2.
         Vector3 pos = new Vector3(0.0f, UnityEngine.Random.Range(2, 4)*1.1f - 0.1f, 0.0f); //flying
-        foreach (Vector2 v in formations[9].position) {
-          GameObject g = ObjectPooler.main.GetSmallDreamInstance();
-          CreateSmallPickup(g, pos + new Vector3(v.x, v.y, 0));
-          g.transform.localScale = new Vector3(1f, 1f, 1f);
-          spawns.Add(g);
+        foreach (Vector2 position in formations[9].position) {
+          GameObject dreamObject = ObjectPooler.main.GetSmallDreamInstance();
+          CreateSmallPickup(dreamObject, pos + new Vector3(position.x, position.y, 0));
+          dreamObject.transform.localScale = new Vector3(1f, 1f, 1f);
+          spawns.Add(dreamObject);
         }
-        GameObject g1 = ObjectPooler.main.GetLargeDreamInstance();
-        if (g1 != null) {
-          CreateLargePickup(g1, pos + new Vector3(3.0f, 3f, 0));
-          g1.transform.localScale = new Vector3(1.7f, 1.7f, 1.7f);
-          spawns.Add(g1);
+        GameObject largeDreamObject = ObjectPooler.main.GetLargeDreamInstance();
+        if (largeDreamObject != null) {
+          CreateLargePickup(largeDreamObject, pos + new Vector3(3.0f, 3f, 0));
+          largeDreamObject.transform.localScale = new Vector3(1.7f, 1.7f, 1.7f);
+          spawns.Add(largeDreamObject);
         }
       }
     }

@@ -30,11 +30,11 @@ public class SimpleDreamSpawn : LevelSpawns
 		{						
 			// The integer range excludes Length, so any entry can be picked; an empty table would
 			// make this index throw.
-			PlatformControllerScript.Formation f = formations[Random.Range(0,formations.Length)];
+			PlatformControllerScript.Formation formation = formations[Random.Range(0,formations.Length)];
 			// The base height is 2.4 or 3.6, and the -6 below shifts the formation's points 6
 			// units toward negative x.
 			Vector3 basePos = new Vector3(0,Random.Range(2,4)*1.2f,0);
-			foreach(Vector2 position in f.position)
+			foreach(Vector2 position in formation.position)
 			{
 				GameObject dreamObject = ObjectPooler.main.GetSmallDreamInstance();
 				dreamObject.transform.localScale = new Vector3(1,1,1);
