@@ -10,18 +10,14 @@ public class ObjectSpinScript : MonoBehaviour
 
 	void Start () 
 	{
-		Quaternion rotation;
 		// Starts at a random angle so copies do not turn in step; the offset is also scaled by
 		// speed.
-		rotation = Quaternion.Euler (transform.rotation.eulerAngles + this.rotation*UnityEngine.Random.Range(-180,180)*speed);
-		transform.rotation = rotation;
+		transform.rotation = Quaternion.Euler (transform.rotation.eulerAngles + this.rotation*UnityEngine.Random.Range(-180,180)*speed);
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
-		Quaternion rotation;
-		rotation = Quaternion.Euler (transform.rotation.eulerAngles +this.rotation*speed * Time.deltaTime);
-		transform.rotation = rotation;
+		transform.rotation = Quaternion.Euler (transform.rotation.eulerAngles +this.rotation*speed * Time.deltaTime);
 	}
 }
