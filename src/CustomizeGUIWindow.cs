@@ -376,7 +376,7 @@ public class CustomizeGUIWindow : BaseGUI {
 				GUI.Label(new Rect(GameController.screenWidth/2-380, GameController.screenHeight/2-135, 640, 50), LanguageManager.Instance.GetTextValue(CCItem().name), mainGS.label);
 				
 				if (!CCItem().unlocked) {
-					GUI.Label(new Rect(GameController.screenWidth/2-370, GameController.screenHeight/2-95, 340, 50), "   " + (int)CCItem().price, mainGS.label);
+					GUI.Label(new Rect(GameController.screenWidth/2-370, GameController.screenHeight/2-95, 340, 50), "   " + CCItem().price, mainGS.label);
 					if (CCItem().UsesGems) {
 						GUI.DrawTexture(new Rect(GameController.screenWidth/2-375, GameController.screenHeight/2-95, 40, 40), gemTex);
 						
@@ -460,7 +460,7 @@ public class CustomizeGUIWindow : BaseGUI {
 					dreamsSpent += CCItem().price;
 				}
 				
-				DeltaDNA.DDNA.Instance.RecordEvent("transaction", new DeltaDNA.EventBuilder().AddParam("productsSpent", new DeltaDNA.ProductBuilder().AddVirtualCurrency(CCItem().UsesGems ? "Gems" : "Coins", CCItem().UsesGems ? "Premium Currency" : "Basic Currency", (int)CCItem().price)).AddParam("productsReceived", new DeltaDNA.ProductBuilder().AddItem(CCItem().name, "Item", 1)));
+				DeltaDNA.DDNA.Instance.RecordEvent("transaction", new DeltaDNA.EventBuilder().AddParam("productsSpent", new DeltaDNA.ProductBuilder().AddVirtualCurrency(CCItem().UsesGems ? "Gems" : "Coins", CCItem().UsesGems ? "Premium Currency" : "Basic Currency", CCItem().price)).AddParam("productsReceived", new DeltaDNA.ProductBuilder().AddItem(CCItem().name, "Item", 1)));
 				
 				AchievementController.main.AddCumulativeStyle();
 				CCItem().unlocked = true;
