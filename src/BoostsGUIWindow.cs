@@ -128,11 +128,9 @@ public class BoostsGUIWindow : BaseGUI
 					GameController.main.totalDreams -= first.price;
 					
 					// Analytics record coins spent and one boost received under its name key.
-					int ddnaCurrency = first.price;
-					
 					DeltaDNA.DDNA.Instance.RecordEvent("transaction", 
 					                               new DeltaDNA.EventBuilder().AddParam("productsSpent", new DeltaDNA.ProductBuilder()
-					                                                                    .AddVirtualCurrency("Coins", "Basic Currency", ddnaCurrency))
+					                                                                    .AddVirtualCurrency("Coins", "Basic Currency", first.price))
 					                               .AddParam("productsReceived", new DeltaDNA.ProductBuilder().AddItem(first.name, "Boost", 1)));
 					
 					first.used = true;

@@ -185,8 +185,7 @@ public class BossMachineGunScript : BossScript {
 
             if (boss1StartArc && Time.time > boss1TimeLastShot + boss1TimebetweenShots && state == BossMachineGunState.Firing) {
 
-                Vector3 pos = transform.position;
-                Vector3 callOutTargetPos = new Vector3 (pos.x - 10, transform.position.y + 0.4f, transform.position.z);
+                Vector3 callOutTargetPos = new Vector3 (transform.position.x - 10, transform.position.y + 0.4f, transform.position.z);
 
                 Vector3 direction = new Vector3 (0, 0, 0);
                 direction = shotPattern [pattern] [boss1ShotsCurrentRun];

@@ -18,8 +18,7 @@ public class SpeedLinesScript : MonoBehaviour {
 
 		// The renderer is turned off while alpha is exactly zero to skip drawing invisible lines.
 		if (renderer.enabled) {
-			Color d = renderer.sharedMaterial.color;
-			if (d.a == 0.0f) {
+			if (renderer.sharedMaterial.color.a == 0.0f) {
 				renderer.enabled = false;
 			}
 		}
