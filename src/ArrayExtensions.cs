@@ -54,12 +54,12 @@ public static class ArrayExtensions
 	public static int FindIDIndex(this List<CustomizeController.CustomizeItem> l, int id)
 	{
 		// A missing ID gives 0, the same entry FindID falls back to.
-		int item = l.FindIndex(cw => cw.ID == id);
-		if(item < 0)
+		int index = l.FindIndex(cw => cw.ID == id);
+		if(index < 0)
 		{
-			item = 0;
+			index = 0;
 		}
-		return item;
+		return index;
 	}
 	
 	//CustomizeController.CustomizeSkin
@@ -75,12 +75,12 @@ public static class ArrayExtensions
 	
 	public static int FindIDIndex( this List<CustomizeController.CustomizeSkin> l, int id )
 	{
-		int item = l.FindIndex(cw => cw.ID == id);
-		if(item < 0)
+		int index = l.FindIndex(cw => cw.ID == id);
+		if(index < 0)
 		{
-			item = 0;
+			index = 0;
 		}
-		return item;
+		return index;
 	}
 	
 	
