@@ -185,7 +185,7 @@ public class BossMachineGunScript : BossScript {
 
             if (boss1StartArc && Time.time > boss1TimeLastShot + boss1TimebetweenShots && state == BossMachineGunState.Firing) {
 
-                Vector3 callOutTargetPos = new Vector3 (transform.position.x - 10, transform.position.y + 0.4f, transform.position.z);
+                Vector3 projectileSpawnPos = new Vector3 (transform.position.x - 10, transform.position.y + 0.4f, transform.position.z);
 
                 Vector3 direction = new Vector3 (0, 0, 0);
                 direction = shotPattern [pattern] [boss1ShotsCurrentRun];
@@ -201,7 +201,7 @@ public class BossMachineGunScript : BossScript {
                 // Projectile spawns 10 units left of the boss and 0.4 above its centre, not at the
                 // gun muzzle.
                 GameObject projectileInstance = ObjectPooler.main.GetBossProjectileInstance ();
-                projectileInstance.transform.position = callOutTargetPos;
+                projectileInstance.transform.position = projectileSpawnPos;
                 Projectile thisProjectile = projectileInstance.GetComponent<Projectile> ();
                 thisProjectile.direction = direction;
                 thisProjectile.speed = boss1ProjectileSpeed;
@@ -343,15 +343,15 @@ public class BossMachineGunScript : BossScript {
             }
 
             if (state == BossMachineGunState.MovingBottom) {
-                bool topReached = true;
+                bool bottomReached = true;
                 if (transform.position.x < bossController.transform.position.x + offsetX2) {
                     transform.Translate (moveSpeedOnScreen * Vector3.right * Time.deltaTime);
-                    topReached = false;
+                    bottomReached = false;
                 } 
                 
                 if (transform.position.y > bossController.transform.position.y + offsetY2 + movYTotal) {
                     transform.Translate (moveSpeedOnScreen * Vector3.down * Time.deltaTime);
-                    topReached = false;
+                    bottomReached = false;
                 }
 
                 // Halfway height between rest and bottom spot: above it the boss moves forward in
@@ -362,7 +362,7 @@ public class BossMachineGunScript : BossScript {
                     transform.Translate (moveSpeedOnScreen * Vector3.back * Time.deltaTime * 1.5f);
                 }
                 
-                if (topReached) {
+                if (bottomReached) {
                     state = BossMachineGunState.Firing;
                 }
             }
