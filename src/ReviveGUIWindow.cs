@@ -199,8 +199,8 @@ public class ReviveGUIWindow : BaseGUI {
             UnityEngine.Object.Destroy(sword);
         }
 
-        int pc = PlayerControl.main.pickupCount;
-        int dcpr = PlayerControl.main.deathCountThisRun + 1;
+        int savedPickupCount = PlayerControl.main.pickupCount;
+        int savedDeathCount = PlayerControl.main.deathCountThisRun + 1;
         CustomizeController.main._ResetModel();
         GameController.main.playerControl._ReviveSlam();
         blackScreen = false;
@@ -211,8 +211,8 @@ public class ReviveGUIWindow : BaseGUI {
             yield return null;
         }
 
-        PlayerControl.main.pickupCount = pc;
-        PlayerControl.main.deathCountThisRun = dcpr;
+        PlayerControl.main.pickupCount = savedPickupCount;
+        PlayerControl.main.deathCountThisRun = savedDeathCount;
         MenuGUI.main._ResetInGameGUI();
 	}
 
