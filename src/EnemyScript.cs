@@ -64,9 +64,9 @@ public class EnemyScript : MonoBehaviour {
 			}
 			// Absolute angle from the player's near aim point to this enemy; 70f / 180f * Mathf.PI
 			// is 70 degrees in radians, the widest cone allowed for aiming and shooting.
-			float curTarget = Mathf.Abs (Mathf.Atan2 (this.transform.position.y - aimObjectClosePos.y, this.transform.position.x - aimObjectClosePos.x));
+			float aimAngle = Mathf.Abs (Mathf.Atan2 (this.transform.position.y - aimObjectClosePos.y, this.transform.position.x - aimObjectClosePos.x));
 
-			if(aimObjectFarPos.y > -10 && transform.position.x - aimObjectFarPos.x > minXShootRange && curTarget < 70f /180f * Mathf.PI){
+			if(aimObjectFarPos.y > -10 && transform.position.x - aimObjectFarPos.x > minXShootRange && aimAngle < 70f /180f * Mathf.PI){
 				waistPivot.transform.LookAt (aimObjectFarPos);
 				var euler = waistPivot.transform.localRotation;
 
@@ -92,7 +92,7 @@ public class EnemyScript : MonoBehaviour {
 				if (time < Time.time - shotInterval + 0.5f && !isCharging && aimObjectClosePos.y > -10) {
 					// The range threshold shrinks as globalSpeed rises, so faster runs let enemies
 					// shoot from closer.
-					if (transform.position.x - aimObjectFarPos.x > minXShootRange - 0.51f * GameController.globalSpeed && curTarget < (70f / 180f * Mathf.PI)) {
+					if (transform.position.x - aimObjectFarPos.x > minXShootRange - 0.51f * GameController.globalSpeed && aimAngle < (70f / 180f * Mathf.PI)) {
 						isCharging = true;
 						gunWarmup.enableEmission = true;
 						gunWarmup.Play ();
@@ -100,12 +100,12 @@ public class EnemyScript : MonoBehaviour {
 					}
 				}
 				if (time < Time.time - shotInterval && aimObjectClosePos.y > -10) {
-					if (transform.position.x - aimObjectFarPos.x > minXShootRange - 0.51f * GameController.globalSpeed && curTarget < (70f / 180f * Mathf.PI)) {
+					if (transform.position.x - aimObjectFarPos.x > minXShootRange - 0.51f * GameController.globalSpeed && aimAngle < (70f / 180f * Mathf.PI)) {
 						// Random offset of up to one unit, used only for the angle gate and for
 						// shots aimed after the player has died.
 						Vector3 variance = Random.insideUnitSphere;
-						Vector3 dir = aimObjectFarPos + variance;
-						float ang = Mathf.Atan ((dir.y - projectilePoint.transform.position.y) / (dir.x - projectilePoint.transform.position.x));
+						Vector3 aimPoint = aimObjectFarPos + variance;
+						float ang = Mathf.Atan ((aimPoint.y - projectilePoint.transform.position.y) / (aimPoint.x - projectilePoint.transform.position.x));
 						if (ang < 70f / 180f * Mathf.PI) {
 							GameObject ball = ObjectPooler.main.GetProjectileInstance (projectilePoint.transform.position, Quaternion.identity);
 							Projectile b = ball.GetComponent<Projectile> ();
@@ -119,7 +119,7 @@ public class EnemyScript : MonoBehaviour {
 								// Keeps the projectile in the gameplay plane.
 								b.direction.z = 0;
 							} else {
-								b.direction = dir - projectilePoint.transform.position;
+								b.direction = aimPoint - projectilePoint.transform.position;
 							}
 			
 							b.speed = projectileSpeed;
