@@ -68,9 +68,7 @@ public class EnemyScript : MonoBehaviour {
 
 			if(aimObjectFarPos.y > -10 && transform.position.x - aimObjectFarPos.x > minXShootRange && aimAngle < 70f /180f * Mathf.PI){
 				waistPivot.transform.LookAt (aimObjectFarPos);
-				var euler = waistPivot.transform.localRotation;
-
-				Vector3 temp = euler.eulerAngles;
+				Vector3 temp = waistPivot.transform.localRotation.eulerAngles;
 				// Offsets applied after LookAt so the rig's waist, not its local forward axis,
 				// points at the target.
 				temp.y -= 50f;
