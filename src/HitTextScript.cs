@@ -6,24 +6,24 @@ using UnityEngine;
 
 public class HitTextScript : MonoBehaviour
 {
-	Quaternion currentRotation;
-	Vector3 currentPositon;
+	Quaternion startRotation;
+	Vector3 parentOffset;
 
 	void Start ()
 	{
-		currentRotation = transform.rotation;
+		startRotation = transform.rotation;
 		
-		currentPositon = transform.position - transform.parent.position;
+		parentOffset = transform.position - transform.parent.position;
 	}
 	
 	
 	void Update ()
 	{
-		if (transform.rotation != currentRotation)
+		if (transform.rotation != startRotation)
 		{
-			transform.rotation = currentRotation;
+			transform.rotation = startRotation;
 		}
 		
-		transform.position = transform.parent.position + currentPositon;
+		transform.position = transform.parent.position + parentOffset;
 	}
 }
