@@ -243,8 +243,8 @@ public class MenuGUI : MonoBehaviour {
 			string timeSpanText = myDoc.FirstChild.Attributes [0].Value;
 			Debug.Log (timeSpanText);
 			dt = new DateTime (long.Parse (myDoc.FirstChild.Attributes [0].Value));
-			DateTime dtDateTime = new DateTime (1970, 1, 1, 0, 0, 0, 0);
-			dt = dt.AddTicks (dtDateTime.Ticks);
+			DateTime epoch = new DateTime (1970, 1, 1, 0, 0, 0, 0);
+			dt = dt.AddTicks (epoch.Ticks);
 			
 			// Replaces the parsed server time with the local date.
 			dt = GetNistTime ();
