@@ -180,7 +180,6 @@ public class DailyGUIWindow : BaseGUI
         this._SpinCounter++;
 
         Texture2D tex = null;
-        Rect area = new Rect(GameController.screenWidth / 2f - 225f, GameController.screenHeight / 2f - 35f, 150f, 150f);
 
 		// The index wraps over the three reward lists, not over single rewards, so the flicker
 		// cycles through coin, gem and item icons. Boost has no case and leaves the image null for
@@ -606,13 +605,7 @@ public class DailyGUIWindow : BaseGUI
     /// <param name="area"></param>
     private void DrawIcon(Rect area)
     {
-        Texture2D tex = null;
-
-        Rect icon = area;
-		tex = this.coinTex;
-        
-
-		GUI.DrawTexture(icon, tex);
+		GUI.DrawTexture(area, this.coinTex);
     }
 
     /// <summary>
@@ -622,8 +615,7 @@ public class DailyGUIWindow : BaseGUI
     /// <param name="tex"></param>
     private void DrawIcon(Rect area, Texture2D tex)
     {
-		Rect icon = area;
-        GUI.DrawTexture(icon, tex);
+        GUI.DrawTexture(area, tex);
     }
 
     /// <summary>
