@@ -685,12 +685,12 @@ public class DailyGUIWindow : BaseGUI
 		    // makes the result view show the gem icon and the amount 5.
 		    this.selectedReward = new DailyReward(DailyType.GEM, 5, 0f);
 			GameController.main.totalGems += 5;
-			var event2 = new DeltaDNA.EventBuilder()
+			var eventGems = new DeltaDNA.EventBuilder()
 				.AddParam("virtualCurrencyName", "Gems")
 				.AddParam("virtualCurrencyType", "Premium Currency")
 				.AddParam("virtualCurrencyAmount", 5)
 				.AddParam("option", "Already Won All Items");
-			DeltaDNA.DDNA.Instance.RecordEvent("spinnerReward", event2);
+			DeltaDNA.DDNA.Instance.RecordEvent("spinnerReward", eventGems);
 		}
 		
 	}
