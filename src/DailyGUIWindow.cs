@@ -180,7 +180,6 @@ public class DailyGUIWindow : BaseGUI
         this._SpinCounter++;
 
         Texture2D tex = null;
-        Rect area = new Rect(GameController.screenWidth / 2f - 225f, GameController.screenHeight / 2f - 35f, 150f, 150f);
 
 		// The index wraps over the three reward lists, not over single rewards, so the flicker
 		// cycles through coin, gem and item icons. Boost has no case and leaves the image null for
@@ -606,13 +605,7 @@ public class DailyGUIWindow : BaseGUI
     /// <param name="area"></param>
     private void DrawIcon(Rect area)
     {
-        Texture2D tex = null;
-
-        Rect icon = area;
-		tex = this.coinTex;
-        
-
-		GUI.DrawTexture(icon, tex);
+		GUI.DrawTexture(area, this.coinTex);
     }
 
     /// <summary>
@@ -622,8 +615,7 @@ public class DailyGUIWindow : BaseGUI
     /// <param name="tex"></param>
     private void DrawIcon(Rect area, Texture2D tex)
     {
-		Rect icon = area;
-        GUI.DrawTexture(icon, tex);
+        GUI.DrawTexture(area, tex);
     }
 
     /// <summary>
@@ -693,12 +685,12 @@ public class DailyGUIWindow : BaseGUI
 		    // makes the result view show the gem icon and the amount 5.
 		    this.selectedReward = new DailyReward(DailyType.GEM, 5, 0f);
 			GameController.main.totalGems += 5;
-			var event2 = new DeltaDNA.EventBuilder()
+			var eventGems = new DeltaDNA.EventBuilder()
 				.AddParam("virtualCurrencyName", "Gems")
 				.AddParam("virtualCurrencyType", "Premium Currency")
 				.AddParam("virtualCurrencyAmount", 5)
 				.AddParam("option", "Already Won All Items");
-			DeltaDNA.DDNA.Instance.RecordEvent("spinnerReward", event2);
+			DeltaDNA.DDNA.Instance.RecordEvent("spinnerReward", eventGems);
 		}
 		
 	}
