@@ -150,7 +150,7 @@ public class CameraPanScript : MonoBehaviour {
 	{
 		// Pitch is atan(height / distance), turned into degrees, so the camera tilts down toward
 		// the pivot; height 25 and distance 15 give about 59 degrees.
-		Vector3 lookAngles = new Vector3(57.29578f * Mathf.Atan(transform.localPosition.y/Mathf.Abs(transform.localPosition.z)),0,0);
+		Vector3 lookAngles = new Vector3(Mathf.Rad2Deg * Mathf.Atan(transform.localPosition.y/Mathf.Abs(transform.localPosition.z)),0,0);
 		Quaternion newRotation = new Quaternion();
 		newRotation.eulerAngles = lookAngles;
 		transform.localRotation = newRotation;		

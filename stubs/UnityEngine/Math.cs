@@ -290,7 +290,7 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public const float NegativeInfinity = float.NegativeInfinity;
 		internal const float Deg2Rad = PI / 180f;
-		internal const float Rad2Deg = 180f / PI;
+		public const float Rad2Deg = 180f / PI;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
