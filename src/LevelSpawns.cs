@@ -44,7 +44,7 @@ public abstract class LevelSpawns {
   protected void _CreatePickup(UnityEngine.GameObject pickup, int count) {
     // The tier is one per 1000 units of distance, capped by GetPowerUpPower(0) and by 5, then a
     // random value from 0 up to that cap.
-    int next = (int)UnityEngine.Mathf.FloorToInt(GameController.main.GetTotalDistance() / 1000);
+    int next = UnityEngine.Mathf.FloorToInt(GameController.main.GetTotalDistance() / 1000);
     if (GameController.main.GetPowerUpPower(0) < next) {
       next = (int)GameController.main.GetPowerUpPower(0);
     }

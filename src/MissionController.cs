@@ -304,7 +304,7 @@ public class MissionController : MonoBehaviour
 	{
 		if (!missionComplete)
 		{
-			return (int) (100.0f*(currentGoal/(float)currentMission.baseTarget));
+			return (int) (100.0f*(currentGoal/currentMission.baseTarget));
 		}
 		else
 		{
