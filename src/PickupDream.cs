@@ -25,8 +25,7 @@ public class PickupDream : MonoBehaviour {
 	static int pitch = 1;
 
 	void Start () {
-		Quaternion spinR = Quaternion.Euler(spin.rotation.eulerAngles + rotation * Random.Range(-180,180) * speed);
-		spin.rotation = spinR;
+		spin.rotation = Quaternion.Euler(spin.rotation.eulerAngles + rotation * Random.Range(-180,180) * speed);
 		
 		// Spawning counts as a pickup time, so an orb picked within 0.3 s of any orb spawning
 		// steps the pitch up.
@@ -35,8 +34,7 @@ public class PickupDream : MonoBehaviour {
 
 	void Update () {
 		
-		Quaternion spinR = Quaternion.Euler(spin.rotation.eulerAngles + rotation * speed * Time.deltaTime);
-		spin.rotation = spinR;
+		spin.rotation = Quaternion.Euler(spin.rotation.eulerAngles + rotation * speed * Time.deltaTime);
 
 		if (!deactivate) {
 			// Orbs that fall 45 units behind the target x position are recycled.
