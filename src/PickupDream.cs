@@ -130,9 +130,9 @@ public class PickupDream : MonoBehaviour {
 		
 		// Particle settings and scale are saved so the pooled orb is restored before it is
 		// disabled and reused.
-		float er = particleSystem.emissionRate;
-		float sSp = particleSystem.startSpeed;
-		float sSi =	particleSystem.startSize;
+		float savedEmissionRate = particleSystem.emissionRate;
+		float savedStartSpeed = particleSystem.startSpeed;
+		float savedStartSize =	particleSystem.startSize;
 		Vector3 scale = transform.localScale;
 		
 		particleSystem.emissionRate = 10.0f;
@@ -152,9 +152,9 @@ public class PickupDream : MonoBehaviour {
 		// Extra wait lets emitted particles finish before the object is disabled.
 		yield return new WaitForSeconds(2);
 		
-		particleSystem.emissionRate = er;
-		particleSystem.startSpeed = sSp;
-		particleSystem.startSize = sSi;
+		particleSystem.emissionRate = savedEmissionRate;
+		particleSystem.startSpeed = savedStartSpeed;
+		particleSystem.startSize = savedStartSize;
 		transform.localScale = scale;
 		deactivate = false;
 		gameObject.SetActive(false);
