@@ -44,28 +44,28 @@ public abstract class LevelSpawns {
   protected void _CreatePickup(UnityEngine.GameObject pickup, int count) {
     // The tier is one per 1000 units of distance, capped by GetPowerUpPower(0) and by 5, then a
     // random value from 0 up to that cap.
-    int next = UnityEngine.Mathf.FloorToInt(GameController.main.GetTotalDistance() / 1000);
-    if (GameController.main.GetPowerUpPower(0) < next) {
-      next = (int)GameController.main.GetPowerUpPower(0);
+    int tier = UnityEngine.Mathf.FloorToInt(GameController.main.GetTotalDistance() / 1000);
+    if (GameController.main.GetPowerUpPower(0) < tier) {
+      tier = (int)GameController.main.GetPowerUpPower(0);
     }
-    next = UnityEngine.Random.Range(0, UnityEngine.Mathf.Clamp(next, 0, 5) + 1);
+    tier = UnityEngine.Random.Range(0, UnityEngine.Mathf.Clamp(tier, 0, 5) + 1);
 
     PickupDream pd = pickup.GetComponent<PickupDream>();
 
     // Worth count times (tier + 1): a large pickup at tier 2 gives 15.
-    pd.pickupAmount = count * next + count;
+    pd.pickupAmount = count * tier + count;
 
     // dreamColourMats needs at least 6 entries, since the tier can be 5.
-    pd.meshRenderer.material = dreamColourMats[next];
-    pd.particleSystem.startColor = GetColour(next);
-    pd.pLight.color = GetColour(next);
+    pd.meshRenderer.material = dreamColourMats[tier];
+    pd.particleSystem.startColor = GetColour(tier);
+    pd.pLight.color = GetColour(tier);
   }
 
   /// <summary>
   /// Colour of each tier 0 to 5; any other value gives white.
   /// </summary>
-  private UnityEngine.Color GetColour(int c) {
-    switch (c) {
+  private UnityEngine.Color GetColour(int tier) {
+    switch (tier) {
       case 0:
         return new UnityEngine.Color(0.4f, 0.4f, 1.0f);
       case 1:
