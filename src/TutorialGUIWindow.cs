@@ -164,20 +164,20 @@ public class TutorialGUIWindow : BaseGUI {
 		// Page indicator dots, with the current page drawn in the highlighted style.
 		for( int i = 0; i < tablength; i++ ) {
 			
-			// Wraps to a new row every 12 dots, 30 units apart; for example dot 13 has l = 1 and
+			// Wraps to a new row every 12 dots, 30 units apart; for example dot 13 has row = 1 and
 			// sits at column 1 of row 2.
-			int l = i / 12;
+			int row = i / 12;
 			
 			if(i != tab) {
-				GUI.Label( new Rect(GameController.screenWidth/2 -305 + (i-l*12) * 30,
-								GameController.screenHeight/2 +135 + l*30, 
+				GUI.Label( new Rect(GameController.screenWidth/2 -305 + (i-row*12) * 30,
+								GameController.screenHeight/2 +135 + row*30, 
 								buttonGS.customStyles[3].fixedWidth, 
 								buttonGS.customStyles[3].fixedHeight), 
 					  string.Empty, buttonGS.customStyles[3]);
 			}
 			else {
-				GUI.Label( new Rect(GameController.screenWidth/2 -305 + (i-l*12) * 30,
-								GameController.screenHeight/2 +135 + l*30, 
+				GUI.Label( new Rect(GameController.screenWidth/2 -305 + (i-row*12) * 30,
+								GameController.screenHeight/2 +135 + row*30, 
 								buttonGS.customStyles[4].fixedWidth, 
 								buttonGS.customStyles[4].fixedHeight), 
 					  string.Empty, buttonGS.customStyles[4]);
