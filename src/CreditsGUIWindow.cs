@@ -19,13 +19,13 @@ public class CreditsGUIWindow : BaseGUI
 
 	private int scrollYPos;
 
-	private float acceleration = 0f;
+	private float flingSpeed = 0f;
 
 	private Rect prevMousePos = new Rect();
 
 	private float[] lastMouseYPos = new float[2];
 
-	private Vector2 subWindowV2 = Vector2.zero;
+	private Vector2 scrollPosition = Vector2.zero;
 	
 	private string[] creditString;
 	
@@ -46,24 +46,24 @@ public class CreditsGUIWindow : BaseGUI
 	public override void DoUpdate ()
 	{
 		// Fling speed decays toward zero each frame and is added to the scroll position.
-		acceleration = Mathf.Lerp(acceleration, 0f, 10 * Time.deltaTime);
-		subWindowV2.y += acceleration;
+		flingSpeed = Mathf.Lerp(flingSpeed, 0f, 10 * Time.deltaTime);
+		scrollPosition.y += flingSpeed;
 
-		Vector3 t = Input.mousePosition;
+		Vector3 mousePos = Input.mousePosition;
 		// Input has its origin at the bottom left; flip it to match the top-left origin of the
 		// rect.
-		t.y = Screen.height - t.y;
+		mousePos.y = Screen.height - mousePos.y;
 		
 		if (!mouseDown) 
 		{
 
-			if (scrollAreaMouse.Contains(t) && Input.GetMouseButtonDown(0)) 
+			if (scrollAreaMouse.Contains(mousePos) && Input.GetMouseButtonDown(0)) 
 			{
 				mouseYPos = (int)Input.mousePosition.y;
-				scrollYPos = (int)subWindowV2.y;
+				scrollYPos = (int)scrollPosition.y;
 				mouseDown = true;
 				
-				acceleration = 0;
+				flingSpeed = 0;
 				prevMousePos.x = Input.mousePosition.x - 10;
 				prevMousePos.y = Input.mousePosition.y - 10;
 				prevMousePos.width = 20;
@@ -75,13 +75,13 @@ public class CreditsGUIWindow : BaseGUI
 		{
 			// While dragging, the content follows the vertical distance from where the press
 			// began.
-			subWindowV2.y = scrollYPos + Input.mousePosition.y - mouseYPos;
+			scrollPosition.y = scrollYPos + Input.mousePosition.y - mouseYPos;
 			
 			if (Input.GetMouseButtonUp(0)) 
 			{
 				mouseDown = false;
 				// Release speed comes from the mouse movement over the last frame.
-				acceleration = Input.mousePosition.y - lastMouseYPos[0];
+				flingSpeed = Input.mousePosition.y - lastMouseYPos[0];
 			}
 		}
 
@@ -95,7 +95,7 @@ public class CreditsGUIWindow : BaseGUI
 
 		// Each line is 40 high, so the content height is 40 times the line count; the scrollbars
 		// use empty styles.
-		subWindowV2 = GUI.BeginScrollView(scrollAreaGUI, subWindowV2, new Rect(0, 0, 0, 40 * (creditString.Length )), GUIStyle.none, GUIStyle.none);
+		scrollPosition = GUI.BeginScrollView(scrollAreaGUI, scrollPosition, new Rect(0, 0, 0, 40 * (creditString.Length )), GUIStyle.none, GUIStyle.none);
 		for(int i = 0; i < creditString.Length; i++)
 		{
 			GUI.Label(new Rect(0f, 40 * i, 500, 50), creditString[i], mainGS.label);
@@ -104,7 +104,7 @@ public class CreditsGUIWindow : BaseGUI
 
 		// Auto-scrolls at 20 units per second while the mouse is up.
 		if(!Input.GetMouseButton(0))
-			subWindowV2.y += 20 * Time.deltaTime;
+			scrollPosition.y += 20 * Time.deltaTime;
 
 		return null;
 		
