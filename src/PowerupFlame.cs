@@ -3,11 +3,11 @@ using UnityEngine;
 public class PowerupFlame : MonoBehaviour {
 
 	public float powerupTime = 20;
-    float time = 0;
+    float nudgeEndTime = 0;
 
     public void OnEnable() {
         // The overlap nudge is allowed only in the first 0.5 s after enabling.
-        time = Time.time + 0.5f;
+        nudgeEndTime = Time.time + 0.5f;
     }
 
 	void Update () {	
@@ -25,7 +25,7 @@ public class PowerupFlame : MonoBehaviour {
 
             gameObject.SetActive(false);
         }
-        else if ( time > Time.time ) {
+        else if ( nudgeEndTime > Time.time ) {
             if (collision.tag == "Pickup" || collision.tag == "Enemy" || collision.tag == "Spike") {
                 if (transform.position.x - collision.transform.position.x < 0) {
                     transform.Translate( new Vector3( -2, 0.5f, 0 ) );
