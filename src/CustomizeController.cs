@@ -91,13 +91,13 @@ public class CustomizeController : MonoBehaviour {
 
     // a + 1,000,000 if usesgems
     static int COSort(CustomizeObject x, CustomizeObject y) {
-        int x2 = x.price;
-        int y2 = y.price;
+        int xSortValue = x.price;
+        int ySortValue = y.price;
 
-        if (x.UsesGems) x2 += 1000000;
-        if (y.UsesGems) y2 += 1000000;
+        if (x.UsesGems) xSortValue += 1000000;
+        if (y.UsesGems) ySortValue += 1000000;
 
-        return (x2 - y2);
+        return (xSortValue - ySortValue);
     }
 
     public void _BreakGOLinks() {
