@@ -25,8 +25,7 @@ public class PickupDream : MonoBehaviour {
 	static int pitch = 1;
 
 	void Start () {
-		Quaternion spinR = Quaternion.Euler(spin.rotation.eulerAngles + rotation * Random.Range(-180,180) * speed);
-		spin.rotation = spinR;
+		spin.rotation = Quaternion.Euler(spin.rotation.eulerAngles + rotation * Random.Range(-180,180) * speed);
 		
 		// Spawning counts as a pickup time, so an orb picked within 0.3 s of any orb spawning
 		// steps the pitch up.
@@ -35,8 +34,7 @@ public class PickupDream : MonoBehaviour {
 
 	void Update () {
 		
-		Quaternion spinR = Quaternion.Euler(spin.rotation.eulerAngles + rotation * speed * Time.deltaTime);
-		spin.rotation = spinR;
+		spin.rotation = Quaternion.Euler(spin.rotation.eulerAngles + rotation * speed * Time.deltaTime);
 
 		if (!deactivate) {
 			// Orbs that fall 45 units behind the target x position are recycled.
@@ -132,9 +130,9 @@ public class PickupDream : MonoBehaviour {
 		
 		// Particle settings and scale are saved so the pooled orb is restored before it is
 		// disabled and reused.
-		float er = particleSystem.emissionRate;
-		float sSp = particleSystem.startSpeed;
-		float sSi =	particleSystem.startSize;
+		float savedEmissionRate = particleSystem.emissionRate;
+		float savedStartSpeed = particleSystem.startSpeed;
+		float savedStartSize =	particleSystem.startSize;
 		Vector3 scale = transform.localScale;
 		
 		particleSystem.emissionRate = 10.0f;
@@ -154,9 +152,9 @@ public class PickupDream : MonoBehaviour {
 		// Extra wait lets emitted particles finish before the object is disabled.
 		yield return new WaitForSeconds(2);
 		
-		particleSystem.emissionRate = er;
-		particleSystem.startSpeed = sSp;
-		particleSystem.startSize = sSi;
+		particleSystem.emissionRate = savedEmissionRate;
+		particleSystem.startSpeed = savedStartSpeed;
+		particleSystem.startSize = savedStartSize;
 		transform.localScale = scale;
 		deactivate = false;
 		gameObject.SetActive(false);
