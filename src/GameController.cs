@@ -289,36 +289,36 @@ public class GameController : MonoBehaviour {
 
 		
 		// Rollback shifts by whole hundreds of the target point's x, truncated toward zero: at x =
-		// 1234.5, n = 1200 and the target ends near 34.5. Below 100 nothing moves.
-		int n = (int)(targetPoint.transform.position.x/100);
-		n*=100;
+		// 1234.5, shift = 1200 and the target ends near 34.5. Below 100 nothing moves.
+		int shift = (int)(targetPoint.transform.position.x/100);
+		shift*=100;
 
 		Vector3 pos = player.transform.position;
-		pos.x-=n;
+		pos.x-=shift;
 
 
 		player.transform.position = pos;
 
 
 		// rollback accumulates every shift, so GetTotalDistance (x plus rollback) stays continuous
-		// across shifts. Every object moved here must move by the same n or it drifts relative to
+		// across shifts. Every object moved here must move by the same shift or it drifts relative to
 		// the track.
-		targetPoint.rollback+=n;
+		targetPoint.rollback+=shift;
 
 		// The player, target point, passed object, next platform distance, last platform, pickups
-		// and boss all shift together; leaving one out opens a gap of n units between it and the
+		// and boss all shift together; leaving one out opens a gap of shift units between it and the
 		// rest.
-		targetPoint.transform.Translate((Vector3.left *n), Space.World);
-		toRollback.transform.Translate((Vector3.left *n), Space.World);
+		targetPoint.transform.Translate((Vector3.left *shift), Space.World);
+		toRollback.transform.Translate((Vector3.left *shift), Space.World);
 
 		PlatformControllerScript ps= GameObject.Find("PlatformControllerObject").GetComponent<PlatformControllerScript>();
-		ps.nextPlatformDist-=n;
+		ps.nextPlatformDist-=shift;
 		if (ps.lastPlat)
 		{
-			ps.lastPlat.transform.Translate((Vector3.left *n), Space.World);
+			ps.lastPlat.transform.Translate((Vector3.left *shift), Space.World);
 		}
-		ObjectPooler.main._RollPickupsBack(n);
-		ObjectPooler.main._RollBossBack(n);
+		ObjectPooler.main._RollPickupsBack(shift);
+		ObjectPooler.main._RollBossBack(shift);
 	}
 	// Let's implement basic load and save functions
 	public void SaveGame() {
@@ -548,12 +548,12 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns null for any pick outside 1 to 5. ToArray builds a new array on each call, so the
+	/// Returns null for any itemType outside 1 to 5. ToArray builds a new array on each call, so the
 	/// loops above rebuild it several times per item.
 	/// </summary>
-	CustomizeController.CustomizeObject[] CCItem(int pick)
+	CustomizeController.CustomizeObject[] CCItem(int itemType)
 	{
-		switch (pick){
+		switch (itemType){
 			case 1:
 				return CustomizeController.main.hats.ToArray();
 			case 2:
