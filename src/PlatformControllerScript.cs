@@ -273,20 +273,20 @@ public class PlatformControllerScript : MonoBehaviour {
     }
 		
     //-------CHECK SPAWNS-------
-    ArrayList el = new ArrayList();
+    ArrayList expiredSpawns = new ArrayList();
     foreach (LevelSpawns ls in spawnList) {
       if (ls.maxTime < Time.time && ls.maxTime != -1)
-        el.Add(ls);
+        expiredSpawns.Add(ls);
     }
-    foreach(LevelSpawns ls in el) {
+    foreach(LevelSpawns ls in expiredSpawns) {
       spawnList.Remove(ls);
     }
-    ArrayList im = new ArrayList();
+    ArrayList expiredBias = new ArrayList();
     foreach (LevelSpawns ls in biasList) {
       if (ls.maxTime < Time.time && ls.maxTime != -1)
-        im.Add(ls);
+        expiredBias.Add(ls);
     }
-    foreach (LevelSpawns ls in im) {
+    foreach (LevelSpawns ls in expiredBias) {
       biasList.Remove(ls);
     }
   }
