@@ -175,10 +175,9 @@ public class PlatformControllerScript : MonoBehaviour {
     nextPlatformDist = transform.position.x + spawned.collider.bounds.size.x + UnityEngine.Random.Range(GameController.globalSpeed * 0.5f, GameController.globalSpeed * 2.9f);
 
     float xOffset = spawned.collider.bounds.extents.x;
-    float yOffset = 0;
 
     // Shifted by half the width so the left edge sits at this object's x.
-    spawned.transform.position = new Vector3(transform.position.x + xOffset, lastPlatHeight + yOffset, transform.position.z);
+    spawned.transform.position = new Vector3(transform.position.x + xOffset, lastPlatHeight, transform.position.z);
 
     lastPlat = spawned;
 
