@@ -175,10 +175,9 @@ public class PlatformControllerScript : MonoBehaviour {
     nextPlatformDist = transform.position.x + spawned.collider.bounds.size.x + UnityEngine.Random.Range(GameController.globalSpeed * 0.5f, GameController.globalSpeed * 2.9f);
 
     float xOffset = spawned.collider.bounds.extents.x;
-    float yOffset = 0;
 
     // Shifted by half the width so the left edge sits at this object's x.
-    spawned.transform.position = new Vector3(transform.position.x + xOffset, lastPlatHeight + yOffset, transform.position.z);
+    spawned.transform.position = new Vector3(transform.position.x + xOffset, lastPlatHeight, transform.position.z);
 
     lastPlat = spawned;
 
@@ -273,20 +272,20 @@ public class PlatformControllerScript : MonoBehaviour {
     }
 		
     //-------CHECK SPAWNS-------
-    ArrayList el = new ArrayList();
+    ArrayList expiredSpawns = new ArrayList();
     foreach (LevelSpawns ls in spawnList) {
       if (ls.maxTime < Time.time && ls.maxTime != -1)
-        el.Add(ls);
+        expiredSpawns.Add(ls);
     }
-    foreach(LevelSpawns ls in el) {
+    foreach(LevelSpawns ls in expiredSpawns) {
       spawnList.Remove(ls);
     }
-    ArrayList im = new ArrayList();
+    ArrayList expiredBias = new ArrayList();
     foreach (LevelSpawns ls in biasList) {
       if (ls.maxTime < Time.time && ls.maxTime != -1)
-        im.Add(ls);
+        expiredBias.Add(ls);
     }
-    foreach (LevelSpawns ls in im) {
+    foreach (LevelSpawns ls in expiredBias) {
       biasList.Remove(ls);
     }
   }
