@@ -456,7 +456,7 @@ public class ObjectPooler : MonoBehaviour
 		}
 		return null;
 	}
-	public GameObject GetSpkieFieldInstance()
+	public GameObject GetSpikeFieldInstance()
 	{
 		foreach(GameObject go in spikeFieldInstances)
 		{

@@ -25,7 +25,7 @@ public class SpikeFieldSpawn : LevelSpawns
 		ArrayList items = new ArrayList();
 		if(PlatformControllerScript.spawnObstacles )
 		{
-			GameObject spawnObject = ObjectPooler.main.GetSpkieFieldInstance();
+			GameObject spawnObject = ObjectPooler.main.GetSpikeFieldInstance();
 			if(spawnObject != null)
 			{
 				// Rotate is relative, so clearing the rotation first keeps a reused pooled object
