@@ -561,8 +561,7 @@ public class ObjectPooler : MonoBehaviour
 	/// </summary>
 	public GameObject GetWallInstance()
 	{
-		GameObject pooledObject = (GameObject)Instantiate(wallPrefab);
-		return pooledObject;
+		return (GameObject)Instantiate(wallPrefab);
 	}
 	/// <summary>
 	/// Replaces the enemy with a fresh inactive copy, keeping the pool size at enemyInstanceCount.
