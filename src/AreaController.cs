@@ -181,7 +181,7 @@ public class AreaController : MonoBehaviour
 			_currentBackground = area;
 
 
-			AudioController.main.ChangeBackground(area, 1.0f * GameController.globalSpeed/GameController.main.startSpeed);
+			AudioController.main.ChangeBackground(area, GameController.globalSpeed/GameController.main.startSpeed);
 
 
 
@@ -199,7 +199,7 @@ public class AreaController : MonoBehaviour
 				float cDist = distance - transform.position.x;
 				// Alpha falls from 1 to 0 as the remaining distance shrinks: with 25 of 50 units
 				// left it is 0.5, and values above 0.95 are held at 1.
-				float alpha = 1.0f * cDist / distWaitTransition;
+				float alpha = cDist / distWaitTransition;
 				if (alpha > 0.95f)
 				{
 					alpha = 1;

@@ -309,7 +309,7 @@ public class PlayerControl : MonoBehaviour
 					
 					// Dash Accellleration and audio adjustment
 					GameController.globalSpeed = Mathf.Lerp(GameController.globalSpeed, GameController.main.startSpeed * dashSpeedIncrease, 2 * Time.deltaTime);
-					audio.volume = Mathf.Lerp(audio.volume,1 * GameController.main.soundVolume , 2 * Time.deltaTime);	
+					audio.volume = Mathf.Lerp(audio.volume,GameController.main.soundVolume , 2 * Time.deltaTime);	
 				}
 			}
 			
@@ -542,7 +542,7 @@ public class PlayerControl : MonoBehaviour
 			{
 				// The target x is the world point at screenXPositionSnap of the screen width from
 				// the right edge. At 0.2 the player is held at 80 percent across the screen.
-				targetPoint = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - 1*screenXPositionSnap*Screen.width, 0, -30f));
+				targetPoint = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - screenXPositionSnap*Screen.width, 0, -30f));
 			}
 			
 		
