@@ -54,7 +54,7 @@ public class PlayerControl : MonoBehaviour
 	public bool postRevive = false;
 	private float scalingJumpPower = 0.0f;
 	private float jumpCount = 0.0f;
-	private float jumpCounter = 0;
+	private float jumpHoldTime = 0;
 	private float jumpStart = 0;
 	public float screenXPositionSnap = 0.2f;
 	private bool stunned = false;
@@ -468,12 +468,12 @@ public class PlayerControl : MonoBehaviour
 				if(tap.GetTapDown(1) && GUIUtility.hotControl == 0)
 				{
 					// Player can Jump if not holding down a button, isn't holding the jump already, and isn't against the spring...
-					if(jumpCounter < 0.01f && jumpCount < maxJumpCount)
+					if(jumpHoldTime < 0.01f && jumpCount < maxJumpCount)
 					{
 						if (dashTime < Time.time || _flameLvl==3) 
 						{
 							// Jump!
-							jumpCounter = 0.01f;
+							jumpHoldTime = 0.01f;
 							jumpCount++;
 							metricJumpCount++;
 							jumpStart = Time.time;
@@ -509,19 +509,19 @@ public class PlayerControl : MonoBehaviour
 				{
 					// Releasing the button ends the variable-height phase, so a short tap gives
 					// only minJumpPower.
-					jumpCounter = 0;
+					jumpHoldTime = 0;
 					scalingJumpPower = minJumpPower;
 				}
 				
 				// The held-jump phase lasts at most jumpTime seconds of held input.
-				if(tap.GetTap(1) && GUIUtility.hotControl == 0 && jumpCounter < jumpTime && jumpCounter >= 0.01f)
+				if(tap.GetTap(1) && GUIUtility.hotControl == 0 && jumpHoldTime < jumpTime && jumpHoldTime >= 0.01f)
 				{
 					if (dashTime < Time.time || _flameLvl==3) 
 					{
 						// SCALING JUMP!!!!!
 						scalingJumpPower = Mathf.MoveTowards(scalingJumpPower,maxJumpPower,maxJumpPower/jumpTime*Time.deltaTime);
 						moveDirection.y = scalingJumpPower - (Time.time-jumpStart)*GameController.main.gravity*0.5f;
-						jumpCounter+=Time.deltaTime;
+						jumpHoldTime+=Time.deltaTime;
 					}
 				}
 		
@@ -593,7 +593,7 @@ public class PlayerControl : MonoBehaviour
 					animator.SetInteger("Run",UnityEngine.Random.Range(0,3));
 				}
 				
-				jumpCounter = 0;
+				jumpHoldTime = 0;
 				
 				//Animations
 				animator.SetBool("Jumping",false);
