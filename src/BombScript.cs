@@ -57,16 +57,16 @@ public class BombScript : MonoBehaviour
 				XState = -1;
 			}
 			
-			float dY = transform.position.y + Time.deltaTime * YState * bombSpeed;
+			float newY = transform.position.y + Time.deltaTime * YState * bombSpeed;
 			// XState is 1 when the player is to the left, so the subtraction moves the bomb left
 			// toward the player.
-			float dX = transform.position.x - Time.deltaTime * XState * bombSpeed;
+			float newX = transform.position.x - Time.deltaTime * XState * bombSpeed;
 			
 			//clamping on the ground
-			if (dY < transform.collider.bounds.size.y + ground.transform.collider.bounds.size.y + ground.transform.position.y) {
-				dY = transform.collider.bounds.size.y + ground.transform.collider.bounds.size.y + ground.transform.position.y;
+			if (newY < transform.collider.bounds.size.y + ground.transform.collider.bounds.size.y + ground.transform.position.y) {
+				newY = transform.collider.bounds.size.y + ground.transform.collider.bounds.size.y + ground.transform.position.y;
 			}
-			transform.position = new Vector3(dX, dY, transform.position.z);
+			transform.position = new Vector3(newX, newY, transform.position.z);
 			transform.rotation = Quaternion.Slerp(transform.rotation, 
 			                                      Quaternion.LookRotation((GameController.main.player.transform.position + new Vector3(0, playerOffset, 0))- transform.position)
 			                                      , Time.deltaTime * 50);
