@@ -17,7 +17,7 @@ public class AchievementGUIWindow : BaseGUI {
 	int mouseYPos;
 	int scrollYPos;
 	float[] lastMouseYPos = new float[2];
-	float acceleration;
+	float scrollVelocity;
 	
 	public AchievementGUIWindow() {
 		mainGS = Resources.Load("Achievements") as GUISkin;
@@ -34,8 +34,8 @@ public class AchievementGUIWindow : BaseGUI {
 	
 	public override void DoUpdate () {
 		// Momentum decays toward zero, about 10 times per second.
-		acceleration = Mathf.Lerp (acceleration, 0, 10.0f * Time.deltaTime);
-		subWindowV2.y += acceleration;
+		scrollVelocity = Mathf.Lerp (scrollVelocity, 0, 10.0f * Time.deltaTime);
+		subWindowV2.y += scrollVelocity;
 
 		Vector3 mousePos = Input.mousePosition;
 		// Flips y so Input.mousePosition, which has its origin at the bottom, matches GUI
@@ -46,7 +46,7 @@ public class AchievementGUIWindow : BaseGUI {
 				mouseYPos = (int)Input.mousePosition.y;
 				scrollYPos = (int)subWindowV2.y;
 				mouseDown = true;
-				acceleration = 0;
+				scrollVelocity = 0;
 				prevMousePos.x = Input.mousePosition.x - 10;
 				prevMousePos.y = Input.mousePosition.y - 10;
 				prevMousePos.width = 20;
@@ -57,7 +57,7 @@ public class AchievementGUIWindow : BaseGUI {
 			if (Input.GetMouseButtonUp (0)) {
 				mouseDown = false;
 				// Release speed is the mouse movement over the last two frames.
-				acceleration = Input.mousePosition.y - lastMouseYPos[1];
+				scrollVelocity = Input.mousePosition.y - lastMouseYPos[1];
 			}
 		}
 		lastMouseYPos [1] = lastMouseYPos [0];
