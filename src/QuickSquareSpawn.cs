@@ -33,13 +33,13 @@ public class QuickSquareSpawn : LevelSpawns
 		
 		if(PlatformControllerScript.spawnDreams )
 		{						
-			// The integer range excludes 4, so rando is 1, 2 or 3 with equal odds and every branch
+			// The integer range excludes 4, so heightBand is 1, 2 or 3 with equal odds and every branch
 			// is reachable.
-			int rando = Random.Range(1,4);
+			int heightBand = Random.Range(1,4);
 
 
 
-			if(rando == 1)
+			if(heightBand == 1)
 			{
 				PlatformControllerScript.Formation f = formations[10];
 				// Heights come in 1.2 steps: Range(6,12) gives 6 to 11, so y is 7.2 to 13.2.
@@ -52,7 +52,7 @@ public class QuickSquareSpawn : LevelSpawns
 					items.Add(dreamObject);
 				}
 			}
-			else if(rando == 2)
+			else if(heightBand == 2)
 			{
 				PlatformControllerScript.Formation f = formations[10];
 				// Low band: 2, 3 or 4 times 1.2 gives 2.4, 3.6 or 4.8.
@@ -66,7 +66,7 @@ public class QuickSquareSpawn : LevelSpawns
 				}
 						
 			}
-			else if (rando == 3)
+			else if (heightBand == 3)
 			{
 				
 				PlatformControllerScript.Formation f = formations[10];
