@@ -100,20 +100,20 @@ public abstract class BaseGUI
 
 		GUI.DrawTexture(r, pulseGS.customStyles[0].normal.background);
 	
-		Rect rr;
-		Rect rt;
+		Rect bandRect;
+		Rect bandTexCoords;
 		// Types 0 and 1 draw a 150 wide vertical band that moves along x; types 2 and 3 draw a 150
 		// tall horizontal band that moves along y.
 		if(pulseType <= 1){
-			rr = new Rect (pulseOffset, r.y, 150, r.height);
-			rt = new Rect(0, pulseTexOff, 1f, 0.5f);
+			bandRect = new Rect (pulseOffset, r.y, 150, r.height);
+			bandTexCoords = new Rect(0, pulseTexOff, 1f, 0.5f);
 		}
 		else
 		{
-			rr = new Rect (r.y, pulseOffset, r.width, 150);		
-			rt = new Rect(pulseTexOff, 0, 0.5f, 1f);
+			bandRect = new Rect (r.y, pulseOffset, r.width, 150);		
+			bandTexCoords = new Rect(pulseTexOff, 0, 0.5f, 1f);
 		}
-		GUI.DrawTextureWithTexCoords(rr, pulseGS.customStyles[pulses[pulseType].style].normal.background, rt);
+		GUI.DrawTextureWithTexCoords(bandRect, pulseGS.customStyles[pulses[pulseType].style].normal.background, bandTexCoords);
 		// Moves 1.1 units per repaint, so the speed follows the frame rate.
 		pulseOffset -= (1.1f * pulses[pulseType].direction);
 		pulseTexOff += 0.0007f * pulseDir;
