@@ -36,7 +36,7 @@ public class AreaController : MonoBehaviour
 	public float waitAreaTransition = 60;
 	public float waitATRange = 20;
 	
-	float distance = 200;
+	float phaseEndX = 200;
 	public float distWaitFirstHalf = 100;
 	public float distWaitTransition = 50;
 	public float distWaitSecondHalf = 100;
@@ -137,13 +137,13 @@ public class AreaController : MonoBehaviour
 		GameObject transitionGO = (GameObject)Instantiate(transitionPiece, transform.position, transitionPiece.transform.rotation);
 
 
-		distance = transform.position.x + distWaitFirstHalf;
+		phaseEndX = transform.position.x + distWaitFirstHalf;
 		bool dreamsAdded = false;
-		while (distance > transform.position.x)
+		while (phaseEndX > transform.position.x)
 		{
 			// True once x has covered a quarter of the first half, and three bias spawns are
 			// queued only once. With the defaults, stime is (75 + 50) / 25 = 5 seconds ahead.
-			if (distance - distWaitFirstHalf*0.75f < transform.position.x && !dreamsAdded)
+			if (phaseEndX - distWaitFirstHalf*0.75f < transform.position.x && !dreamsAdded)
 			{	
 				float stime = Time.time + (distWaitFirstHalf*0.75f+distWaitTransition)/25f;
 				
@@ -190,13 +190,13 @@ public class AreaController : MonoBehaviour
 		botPlatformRenderer.sharedMaterials = new Material[]{botPlatformMat1, botPlatformMat2};
 			
 			
-			distance = transform.position.x + distWaitTransition;
+			phaseEndX = transform.position.x + distWaitTransition;
 
 			Color c = botPlatformRenderer.sharedMaterials[1].color;
 			
-			while (distance > transform.position.x)
+			while (phaseEndX > transform.position.x)
 			{
-				float cDist = distance - transform.position.x;
+				float cDist = phaseEndX - transform.position.x;
 				// Alpha falls from 1 to 0 as the remaining distance shrinks: with 25 of 50 units
 				// left it is 0.5, and values above 0.95 are held at 1.
 				float alpha = cDist / distWaitTransition;
@@ -216,9 +216,9 @@ public class AreaController : MonoBehaviour
 			
 			AudioController.main.EnableEcho(false);
 			
-			distance = transform.position.x + distWaitSecondHalf;
+			phaseEndX = transform.position.x + distWaitSecondHalf;
 
-			while (distance > transform.position.x)
+			while (phaseEndX > transform.position.x)
 			{
 				yield return null;
 			}
@@ -242,9 +242,9 @@ public class AreaController : MonoBehaviour
 
 			// A further fixed 50 units pass before the transition piece is removed and the mission
 			// check runs.
-			distance = transform.position.x + 50;
+			phaseEndX = transform.position.x + 50;
 			
-			while (distance > transform.position.x)
+			while (phaseEndX > transform.position.x)
 			{
 				yield return null;
 			}
