@@ -16,10 +16,10 @@ public class ArmorSpawn : LevelSpawns {
     this.formations = formation;
     this.spawnChance = 1f;
   }
-  public override void SetNextTime(float posx) {
+  public override void SetNextTime(float now) {
     float baseTime = GameController.main.GetPowerUpPower(4);
-    // Next time is baseTime plus or minus 1 second from posx.
-    this.nextTime = posx + UnityEngine.Random.Range(baseTime - 1, baseTime + 1);
+    // Next time is baseTime plus or minus 1 second from now.
+    this.nextTime = now + UnityEngine.Random.Range(baseTime - 1, baseTime + 1);
   }
   public override ArrayList GetSpawns(bool onPlatform) {
     ArrayList spawns = new ArrayList();

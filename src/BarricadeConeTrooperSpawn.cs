@@ -13,8 +13,8 @@ public class BarricadeConeTrooperSpawn : LevelSpawns {
     this.canSpawnOnPlatforms = canSpawnPlatform;
   }
 	
-  public override void SetNextTime(float posx) {
-    this.nextTime = posx + UnityEngine.Random.Range(8f, 13f);
+  public override void SetNextTime(float now) {
+    this.nextTime = now + UnityEngine.Random.Range(8f, 13f);
   }
   public override ArrayList GetSpawns(bool onPlatform) {
     ArrayList spawns = new ArrayList();

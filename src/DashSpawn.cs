@@ -15,8 +15,8 @@ public class DashSpawn : LevelSpawns {
     this.formations = formation;
   }
 
-  public override void SetNextTime(float posx) {
-    this.nextTime = posx + UnityEngine.Random.Range(40f, 50f);
+  public override void SetNextTime(float now) {
+    this.nextTime = now + UnityEngine.Random.Range(40f, 50f);
   }
   public override ArrayList GetSpawns(bool onPlatform) {
     ArrayList spawns = new ArrayList();

@@ -16,8 +16,8 @@ public class LargeDreamSpawn : LevelSpawns {
     this.formations = formation;
   }
 	
-  public override void SetNextTime(float posx) {
-    this.nextTime = posx + UnityEngine.Random.Range(6f, 10f);
+  public override void SetNextTime(float now) {
+    this.nextTime = now + UnityEngine.Random.Range(6f, 10f);
   }
   public override ArrayList GetSpawns(bool onPlatform) {
     ArrayList spawns = new ArrayList();

@@ -21,9 +21,9 @@ public abstract class LevelSpawns {
 
   public abstract ArrayList GetSpawns(bool onPlatform);
   /// <summary>
-  /// posx is given the current time, not a position; subclasses add their own delay to it.
+  /// now is the current time; subclasses add their own delay to it.
   /// </summary>
-  public abstract void SetNextTime(float posx);
+  public abstract void SetNextTime(float now);
 
   /// <summary>
   /// Small pickups are worth 1 per tier and large ones 5.

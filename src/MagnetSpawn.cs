@@ -21,9 +21,9 @@ public class MagnetSpawn : LevelSpawns
 		this.formations = formation;
 	}
 
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(40f, 50f);
+		nextTime = now + Random.Range(40f, 50f);
 	}
 
 	public override ArrayList GetSpawns(bool onPlatform)

@@ -22,9 +22,9 @@ public class QuickSquareSpawn : LevelSpawns
 		this.formations = formation;
 	}
 	
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(.3f,.5f);
+		nextTime = now + Random.Range(.3f,.5f);
 	}
 	
 	public override ArrayList GetSpawns(bool onPlatform)

@@ -16,9 +16,9 @@ public class RifleConePatrolSpawn : LevelSpawns
 		canSpawnOnPlatforms = canSpawnPlatform;
 	}
 	
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(8f,13f);
+		nextTime = now + Random.Range(8f,13f);
 	}
 	
 	public override ArrayList GetSpawns(bool onPlatform)

@@ -16,9 +16,9 @@ public class RifleConeTrooperSpawn : LevelSpawns
 		canSpawnOnPlatforms = canSpawnPlatform;
 	}
 	
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(4f,9f);
+		nextTime = now + Random.Range(4f,9f);
 	}
 	
 	public override ArrayList GetSpawns(bool onPlatform)

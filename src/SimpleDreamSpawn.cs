@@ -17,9 +17,9 @@ public class SimpleDreamSpawn : LevelSpawns
 		this.formations = formation;
 	}
 	
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(2f,5f);
+		nextTime = now + Random.Range(2f,5f);
 	}
 	
 	public override ArrayList GetSpawns(bool onPlatform)

@@ -15,9 +15,9 @@ public class SpikeFieldSpawn : LevelSpawns
 		canSpawnOnPlatforms = canSpawnPlatform;
 	}
 	
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(12f,24f);
+		nextTime = now + Random.Range(12f,24f);
 	}
 	
 	public override ArrayList GetSpawns(bool onPlatform)

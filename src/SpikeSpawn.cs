@@ -15,9 +15,9 @@ public class SpikeSpawn : LevelSpawns
 		canSpawnOnPlatforms = canSpawnPlatform;
 	}
 	
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(6f,10f);
+		nextTime = now + Random.Range(6f,10f);
 	}
 	
 	public override ArrayList GetSpawns(bool onPlatform)

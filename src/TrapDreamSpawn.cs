@@ -18,9 +18,9 @@ public class TrapDreamSpawn : LevelSpawns
 		this.formations = formation;
 	}
 	
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(12f,16f);
+		nextTime = now + Random.Range(12f,16f);
 	}
 	
 	public override ArrayList GetSpawns(bool onPlatform)

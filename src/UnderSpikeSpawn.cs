@@ -15,9 +15,9 @@ public class UnderSpikeSpawn : LevelSpawns
 		canSpawnOnPlatforms = canSpawnPlatform;
 	}
 	
-	public override void SetNextTime(float posx)
+	public override void SetNextTime(float now)
 	{
-		nextTime = posx + Random.Range(8f,24f);
+		nextTime = now + Random.Range(8f,24f);
 	}
 	
 	public override ArrayList GetSpawns(bool onPlatform)
