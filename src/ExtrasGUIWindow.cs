@@ -45,7 +45,7 @@ public class ExtrasGUIWindow : BaseGUI {
 		this.DoBackground(this.mainGS.customStyles[0], LanguageManager.Instance.GetTextValue("Name.Extras"), 0f);
 		if (window)
 		{
-			// GUI.enabled is a global IMGUI state. It must be turned back on at line 762 on every
+			// GUI.enabled is a global IMGUI state. It must be turned back on at the end on every
 			// path, but the Credits return skips that.
 			GUI.enabled = false;
 		}

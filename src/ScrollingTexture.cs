@@ -32,14 +32,14 @@ public class ScrollingTexture : MonoBehaviour {
         // Without decay, speed grows with the ratio: scrollSpeed 0.5, ratio 2 and boost 1.2 give
         // 1.2, never under minScrollSpeed.
         if (!decay)
-          speed = Mathf.Clamp(scrollSpeed * ((GameController.globalSpeed / GameController.main.startSpeed)) * speedBoost, minScrollSpeed, Mathf.Infinity);
+          speed = Mathf.Clamp(scrollSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minScrollSpeed, Mathf.Infinity);
         else
-          speed = Mathf.Clamp(2 * scrollSpeed - scrollSpeed * ((GameController.globalSpeed / GameController.main.startSpeed)) * speedBoost, minScrollSpeed, Mathf.Infinity);
+          speed = Mathf.Clamp(2 * scrollSpeed - scrollSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minScrollSpeed, Mathf.Infinity);
       } else {
         if (!decay)
-          speed = Mathf.Clamp(scrollSpeed * ((GameController.globalSpeed / GameController.main.startSpeed)) * speedBoost, Mathf.NegativeInfinity, minScrollSpeed);
+          speed = Mathf.Clamp(scrollSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minScrollSpeed);
         else
-          speed = Mathf.Clamp(2 * scrollSpeed - scrollSpeed * ((GameController.globalSpeed / GameController.main.startSpeed)) * speedBoost, Mathf.NegativeInfinity, minScrollSpeed);
+          speed = Mathf.Clamp(2 * scrollSpeed - scrollSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minScrollSpeed);
       }
       // Offset keeps growing without limit; the texture is offset by it each frame.
       offset += Time.deltaTime * speed;
