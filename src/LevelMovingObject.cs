@@ -60,21 +60,21 @@ public class LevelMovingObject : MonoBehaviour
 				{
 					// Speed scales with globalSpeed relative to startSpeed: moveSpeed 10, boost
 					// 1.2, global 20, start 10 gives 24, floored at minMoveSpeed.
-					speed = Mathf.Clamp(moveSpeed * (1 * GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minMoveSpeed, Mathf.Infinity);
+					speed = Mathf.Clamp(moveSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minMoveSpeed, Mathf.Infinity);
 				}else
 				{
 					// Decay inverts the scaling: at globalSpeed equal to startSpeed and boost 1.2,
 					// 10*2 - 12 = 8; faster game means slower object, capped above at
 					// minMoveSpeed.
-					speed = Mathf.Clamp(moveSpeed*2f - moveSpeed * (1f * GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minMoveSpeed);
+					speed = Mathf.Clamp(moveSpeed*2f - moveSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minMoveSpeed);
 				}
 			}else{
 				if(!decay)
 				{
-					speed = Mathf.Clamp(moveSpeed * (1 * GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minMoveSpeed);
+					speed = Mathf.Clamp(moveSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minMoveSpeed);
 				}else
 				{
-					speed = Mathf.Clamp(moveSpeed*2f - moveSpeed * (1f * GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minMoveSpeed, Mathf.Infinity);
+					speed = Mathf.Clamp(moveSpeed*2f - moveSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minMoveSpeed, Mathf.Infinity);
 				}
 			}
 

@@ -53,20 +53,20 @@ public class MovingObject : MonoBehaviour
 				{
 					// Speed scales with globalSpeed / startSpeed times speedBoost: 10 * 2 * 1.2 =
 					// 24 when global is twice start.
-					speed = Mathf.Clamp(moveSpeed * (1 * GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minMoveSpeed, Mathf.Infinity);
+					speed = Mathf.Clamp(moveSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minMoveSpeed, Mathf.Infinity);
 				}else
 				{
 					// Decay inverts the scaling so a faster game slows this object; the result is
 					// capped above at minMoveSpeed.
-					speed = Mathf.Clamp(moveSpeed*2f - moveSpeed * (1f * GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minMoveSpeed);
+					speed = Mathf.Clamp(moveSpeed*2f - moveSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minMoveSpeed);
 				}
 			}else{
 				if(!decay)
 				{
-					speed = Mathf.Clamp(moveSpeed * (1 * GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minMoveSpeed);
+					speed = Mathf.Clamp(moveSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, Mathf.NegativeInfinity, minMoveSpeed);
 				}else
 				{
-					speed = Mathf.Clamp(moveSpeed*2f - moveSpeed * (1f * GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minMoveSpeed, Mathf.Infinity);
+					speed = Mathf.Clamp(moveSpeed*2f - moveSpeed * (GameController.globalSpeed / GameController.main.startSpeed) * speedBoost, minMoveSpeed, Mathf.Infinity);
 				}
 			}
 
